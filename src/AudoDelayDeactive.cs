@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AudoDelayDeactive : MonoBehaviour {
+	
+	public float lifeTime;
+
+	void Start (){
+		Invoke("OnDeactive", lifeTime);
+	}
+
+	public void Reset(){
+		Invoke("OnDeactive", lifeTime);
+	}
+
+	void OnDeactive(){
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AutoDestroyObject : MonoBehaviour {
+	
+	public float delayTime;
+
+	void Start (){
+		Destroy(gameObject, delayTime);
+	}
+}

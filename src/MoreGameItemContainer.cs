@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class MoreGameItemContainer : MonoBehaviour {
+	public UITexture backBGTexture;
+	public UITexture ItemBGTexture;
+	public UITexture GotItTexture;
+	
+	public GameObject gotItButton;
+	
+	private MoreGamePackage moreGamePackage;
+	
+	GameObject eventListenerObject = null;
+	string listenerFuncName = null;
+	
+	public void SetItem(MoreGamePackage moreGamePackage, GameObject eventListenerObject, string listenerFuncName)
+	{
+		this.moreGamePackage = moreGamePackage;
+		this.eventListenerObject = eventListenerObject;
+		this.listenerFuncName = listenerFuncName;
+		
+		backBGTexture.mainTexture = MoreGameManager.Instance.itemBackBGTexture;
+		ItemBGTexture.mainTexture = moreGamePackage.itemBGTexture;
+		GotItTexture.mainTexture = MoreGameManager.Instance.gotItTexture;
+		
+		gotItButton.SetActive(PlatformToolsManager.Instance.IsAppInstalled(moreGamePackage.aosPackage));
+	}
+	
+	public void OnClickItem()
+	{
+		Application.OpenURL("market://details?id=" + moreGamePackage.aosPackage);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MoveSample : MonoBehaviour {
+
+	void Start() {
+		// Moves 2 units along x and back forever with expo easing, after a 0.1 second delay.
+		iTween.MoveBy(gameObject, iTween.Hash("x", 2, "easeType", "easeInOutExpo", "loopType", "pingPong", "delay", .1));
+	}
+}

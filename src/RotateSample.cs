@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RotateSample : MonoBehaviour 
+{
+
+	//Initialization
+	void Start () 
+	{
+		iTween.RotateBy(gameObject, iTween.Hash("x", .25, "easeType", "easeInOutBack", "loopType", "pingPong", "delay", .4));
+	}	
+}
