@@ -33,7 +33,7 @@ public class ChageDiaCoinController : MonoBehaviour
         {
             purchaseShopData.Add(GameDataBase.GetInstance().shopDatase[i]);
 
-            if (GameDataBase.GetInstance().shopDatase[i].type == GameShopType.Shop_Diamond)
+            if (GameDataBase.GetInstance().shopDatase[i].type == ShopData.ChargeType._Dia)
             {
                 diaButtons[i].name = i.ToString();
                 diaButtons[i].transform.Find("TitleLabel").GetComponent<UILabel>().text = string.Format(StringDatabase.GetString("UI_RestorePurchasesCash"), GameDataBase.GetInstance().shopDatase[i].totalValue.ToString("#,##0"));

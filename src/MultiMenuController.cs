@@ -380,8 +380,8 @@ public class MultiMenuController : MonoBehaviour
         // packet: 9 ball, 3 hair, 1 glasses, 5 top, 6 bottom, 7 socks, 8 shoes, 2 skin, 4 hair
         // colour.
         Common.rivalUserInfo = new UserInfo();
-        Common.rivalUserInfo.countryCode = Common.GetRandomCounty();
-        Common.rivalUserInfo.userUUID = Common.GetRandomName(Common.rivalUserInfo.countryCode);
+        Common.rivalUserInfo.countryCode = MultiAIManager.Instance.GetAIPlaterCountryCode();
+        Common.rivalUserInfo.userUUID = MultiAIManager.Instance.GetAIPlaterName();
 
         ItemData[] itemDatas;
 

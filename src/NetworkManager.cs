@@ -436,7 +436,7 @@ public class NetworkManager : MonoBehaviour
 		string parseData = encoding.GetString(data);
 
         JsonData jd = JsonMapper.ToObject(parseData);
-        if (FMUtil.JsonDataContainsKey(jd, "header"))
+        if (ClientUtil.JsonDataContainsKey(jd, "header"))
         {
             if (EnumUtil<PacketHeader>.Parse(jd["header"].ToString()) == PacketHeader.SendPlayerInfo)
             {

@@ -211,9 +211,9 @@ public class PlayerController : MonoBehaviour
 		if (InGameManager.Instance.isEndGame)
 		{
 			// These modes keep play running after the game ends. All others go idle.
-			if (Common.gamePlayMode == GamePlayType.StageUnlimitMode || Common.gamePlayMode == GamePlayType.DoubleTimeGoalin ||
-				Common.gamePlayMode == GamePlayType.StageBossMission || Common.gamePlayMode == GamePlayType.StageZeroRange ||
-				Common.gamePlayMode == GamePlayType.StageFeverMode ) {
+			if (Common.gamePlayMode == GamePlayMode.StageUnlimitMode || Common.gamePlayMode == GamePlayMode.DoubleTimeGoalin ||
+				Common.gamePlayMode == GamePlayMode.StageBossMission || Common.gamePlayMode == GamePlayMode.StageZeroRange ||
+				Common.gamePlayMode == GamePlayMode.StageFeverMode ) {
 
 			} else {
 				animator.Play ("Idle", 0);

@@ -290,7 +290,7 @@ public class UserInfo
     /// </summary>
     public void LoadData()
     {
-        string userInfoDataString = (string)SecurityPlayerPrefs.GetString("Userinfo", string.Empty);
+        string userInfoDataString = (string)EncryptedPlayerPrefs.GetString("Userinfo", string.Empty);
 
         // No stored string is treated as a first run, so defaults and starting gold and cash are
         // written.
@@ -316,7 +316,7 @@ public class UserInfo
     {
         // Serializes Common.mainUserInfo under the "Userinfo" key, which LoadData reads back.
         string userInfoString = Serializer.ObjectToStringSerialize(Common.mainUserInfo);
-        SecurityPlayerPrefs.SetString("Userinfo", userInfoString);
+        EncryptedPlayerPrefs.SetString("Userinfo", userInfoString);
 
         Debug.Log("Save complete. (userinfo)");
     }

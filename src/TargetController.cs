@@ -1,0 +1,72 @@
+// The game's base of every target: its state, the run-up spots and the hooks its kinds override.
+using UnityEngine;
+
+public class TargetController : MonoBehaviour
+{
+    public GameObject targetResourceObject;
+    /// <summary>Negative: the player kicks from a fixed spot; positive: run-up speed from start to end.</summary>
+    public float playerMoveSpeed = -1f;
+    public GameObject playerStartPosition;
+    public GameObject playerEndPosition;
+    /// <summary>The computer rival's aim point (optional).</summary>
+    public GameObject targetCenter;
+    /// <summary>Rings in front of the target that must be broken first (optional).</summary>
+    public GameObject[] tunnels;
+    public bool isHitedTarget;
+
+    void Awake()
+    {
+        AwakeImpl();
+    }
+
+    protected virtual void AwakeImpl()
+    {
+    }
+
+    protected virtual void OnTriggerEnterToChild(Collider collider)
+    {
+    }
+
+    protected virtual void OnTriggerEnterToChildHitTarget(GameObject targetObject)
+    {
+    }
+
+    protected virtual void OnPostTriggerEnterToChild(Collider collider)
+    {
+    }
+
+    public virtual void RecoveryTarget()
+    {
+        isHitedTarget = false;
+        OnEnableTarget(true);
+    }
+
+    public virtual void OnEnableTarget(bool flag)
+    {
+        if (targetResourceObject != null)
+            targetResourceObject.SetActive(flag);
+    }
+
+    public bool IsEnableTarget()
+    {
+        return !isHitedTarget && gameObject.activeInHierarchy;
+    }
+
+    public bool IsAllDestroyTunnel()
+    {
+        if (tunnels != null)
+            foreach (GameObject tunnel in tunnels)
+                if (tunnel != null && tunnel.activeSelf)
+                    return false;
+        return true;
+    }
+
+    public void AddPoint(bool isMainPlayer, Vector3 position, int point, bool isCritical)
+    {
+        InGameManager.Instance.AddScore(isMainPlayer, point);
+    }
+
+    protected void OnDrawGizmosSelected()
+    {
+    }
+}

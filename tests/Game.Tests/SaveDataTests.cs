@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+public class SaveDataTests
+{
+    [Fact]
+    public void SettingsAndProfileSurviveARestart()
+    {
+        TestHost.Fresh();
+        Prefs.Initialize();
+        Prefs.SetBoolean(PrefsKeys.SettingBGM, false);
+        Common.mainUserInfo = new UserInfo();
+        Common.mainUserInfo.LoadData();
+        Assert.Equal(Common.initAddGoldPerUser, Common.mainUserInfo.gold);
+        Common.mainUserInfo.gold = 1234;
+        Common.mainUserInfo.SaveData();
+
+        EngineHost.ReloadPlayerPrefs();
+        Prefs.init = false;
+        Prefs.Initialize();
+        Common.mainUserInfo = new UserInfo();
+        Common.mainUserInfo.LoadData();
+
+        Assert.Equal(1234, Common.mainUserInfo.gold);
+        Assert.False(Prefs.GetBoolean(PrefsKeys.SettingBGM, true));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ATamperedProtectedValueReadsAsAbsent()
+    {
+        TestHost.Fresh();
+        Prefs.Initialize();
+        Prefs.SetInt(PrefsKeys.ReviewPopupShowCount, 2);
+        PlayerPrefs.SetString(PrefsKeys.ReviewPopupShowCount.ToString(), "9");
+
+        Assert.Equal(0, Prefs.GetInt(PrefsKeys.ReviewPopupShowCount, 0));
+        Assert.Equal("", EncryptedPlayerPrefs.GetString("Missing"));
+    }
+}
