@@ -20,4 +20,12 @@ public static class TestHost
         Common.currentStageData = null;
         Common.gamePlayMode = GamePlayMode.Career;
     }
+
+    /// <summary>Starts the player as a new user and runs the intro until the lobby is up.</summary>
+    public static void ToLobby()
+    {
+        Fresh();
+        Player.Start();
+        Player.Wait(8f);
+    }
 }

@@ -1,0 +1,11 @@
+// The InGame scene as its asset holds it.
+using UnityEngine;
+using static SceneKit;
+
+public static partial class InGameScene
+{
+    public static void Build()
+    {
+        Obj("UI Root (3D)");
+    }
+}
