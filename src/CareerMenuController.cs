@@ -37,7 +37,7 @@ public class CareerMenuController : MonoBehaviour
         }
 
         int currentStageIndex = 0;
-        if (Common.mainUserInfo.currentStageIndex < GameDataBase.GetInstance().stageGroupDatase.Count)
+        if (Common.mainUserInfo.currentStageIndex < GameDataBase.GetInstance().stageDatase.Count)
         {
             currentStageIndex = Common.mainUserInfo.currentStageIndex;
         }

@@ -120,7 +120,7 @@ public class DialogController : MonoBehaviour
             if (this._confirmCallback != null)
             {
                 SoundManager.Instance.PlaySFX("sys_button", 0f, false, 0f);
-                this._confirmCallback();
+                this.OnClickedConfirm();
             }
             else
             {

@@ -1,10 +1,10 @@
-// The game's cloud save: keeps a copy of the profile under its own protected key and reports back by method name.
+// The game's cloud save: keeps the profile in the signed-in game service's saved-game slot and reports back by method name.
 using System;
 using UnityEngine;
 
 public class GameCloudSaveManager : MonoBehaviour
 {
-    const string CloudKey = "CloudUserinfo";
+    const string Slot = "Userinfo";
     static GameCloudSaveManager _instance;
 
     public static GameCloudSaveManager Instance
@@ -25,28 +25,35 @@ public class GameCloudSaveManager : MonoBehaviour
         }
     }
 
-    /// <summary>Stores the profile with the save time; calls back once, with a result text when withResult.</summary>
-    public void SaveToCloud(GameObject target, string callbackName, bool withResult)
+    static bool IsConnected
     {
-        Common.mainUserInfo.SetSaveDateTime(DateTime.UtcNow);
-        Common.mainUserInfo.SaveData();
-        EncryptedPlayerPrefs.SetString(CloudKey, Serializer.ObjectToStringSerialize(Common.mainUserInfo));
-
-        if (withResult)
-            target.SendMessage(callbackName, LocalizationText.GetLocalizeTextByKey("UI_CloudGameSaveComplete"), SendMessageOptions.DontRequireReceiver);
-        else
-            target.SendMessage(callbackName, SendMessageOptions.DontRequireReceiver);
+        get { return UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED; }
     }
 
-    /// <summary>Replaces the profile with the stored copy when there is one; calls back once.</summary>
+    /// <summary>Saves the profile with the save time; calls back once with the result text (a receiver without a parameter ignores it).</summary>
+    public void SaveToCloud(GameObject target, string callbackName, bool withResult)
+    {
+        string result = LocalizationText.GetLocalizeTextByKey("SYSTEM_MSG_GooglePlayUnableConnect");
+        if (IsConnected)
+        {
+            Common.mainUserInfo.SetSaveDateTime(DateTime.UtcNow);
+            Common.mainUserInfo.SaveData();
+            UM_GameServiceManager.Instance.savedGames[Slot] = Serializer.ObjectToStringSerialize(Common.mainUserInfo);
+            result = LocalizationText.GetLocalizeTextByKey("UI_CloudGameSaveComplete");
+        }
+        target.SendMessage(callbackName, result, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Puts the saved profile back in place when there is one; calls back once, as SaveToCloud does.</summary>
     public void LoadFromCloud(GameObject target, string callbackName)
     {
-        string saved = EncryptedPlayerPrefs.GetString(CloudKey);
-        if (saved.Length > 0)
+        string result = IsConnected ? string.Empty : LocalizationText.GetLocalizeTextByKey("SYSTEM_MSG_GooglePlayUnableConnect");
+        string saved;
+        if (IsConnected && UM_GameServiceManager.Instance.savedGames.TryGetValue(Slot, out saved))
         {
             Common.mainUserInfo = Serializer.Deserialize<UserInfo>(saved);
             Common.mainUserInfo.SaveData();
         }
-        target.SendMessage(callbackName, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage(callbackName, result, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -402,9 +402,7 @@ public class InGameManager : MonoBehaviour
 
             if ( rivalPlayerController.currentScore <= 0 ) {
 				int[] randomScore = new int[] { 10, 20, 30, 40, 50 };
-				// The upper bound of 4 is left out, so only 10 to 40 can be picked, never 50. The
-				// same holds in Update and OnApplicationPause.
-				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range(0, 4)];
+				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range(0, randomScore.Length)];
 			}
 
 			timmerController.currentRemainTime = 0f;
@@ -824,7 +822,7 @@ public class InGameManager : MonoBehaviour
 
 			if ( rivalPlayerController.currentScore <= 0 ) {
 				int[] randomScore = new int[] { 10, 20, 30, 40, 50 };
-				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range( 0, 4 )];
+				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range( 0, randomScore.Length )];
 			}
 
 			timmerController.currentRemainTime = 0f;
@@ -1112,9 +1110,8 @@ public class InGameManager : MonoBehaviour
     // 보상 CallBack 페이지 .
     public void WatchAdForDoubleReward() {
 		// A bonus multiplier of N adds (N - 1) times the base reward. With a base of 500 and N =
-		// 3, that adds 1000. The fixed 100000 on the next line replaces this value.
+		// 3, that adds 1000.
 		rewardVideoPrice = singleResultController.finalRewardGold * Common.stageClearBonusCoinReward - singleResultController.finalRewardGold;
-		rewardVideoPrice = 100000;
 		Common.mainUserInfo.SetUserGold( rewardVideoPrice, "ShowGoldRewardVideoStage" );
 
 		if ( Common.gamePlayMode == GamePlayMode.Career ) {
@@ -1268,7 +1265,7 @@ public class InGameManager : MonoBehaviour
 
 			if ( rivalPlayerController.currentScore <= 0 ) {
 				int[] randomScore = new int[] { 10, 20, 30, 40, 50 };
-				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range( 0, 4 )];
+				rivalPlayerController.currentScore = randomScore[UnityEngine.Random.Range( 0, randomScore.Length )];
 			}
 
 			timmerController.currentRemainTime = 0f;

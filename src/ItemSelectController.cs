@@ -54,8 +54,7 @@ public class ItemSelectController : MonoBehaviour
 
         for(int i=0;i<itemDatas.Length;i++)
         {
-            // For these part types the last entry in itemDatas is never listed; returning here
-            // also skips hiding the buy button and sorting.
+            // For these part types the last entry in itemDatas is never listed.
             if( partsType == PlayerPartsType.Glasses ||
                 partsType == PlayerPartsType.Top ||
                 partsType == PlayerPartsType.Bottom ||
@@ -65,7 +64,7 @@ public class ItemSelectController : MonoBehaviour
             {
                 if (i == itemDatas.Length - 1)
                 {
-                    return;
+                    break;
                 }
             }
 

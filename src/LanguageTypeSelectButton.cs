@@ -13,6 +13,7 @@ public class LanguageTypeSelectButton : MonoBehaviour
         this.languageType = languageType;
         this.target = target;
         this.callbackName = callbackName;
+        name = languageType;
         if (languageLabel != null)
             languageLabel.text = StringDatabase.GetString("UI_LanguageType_" + languageType);
     }

@@ -1,4 +1,5 @@
 // The game's sign-in flow for the game service; reports back to a GameObject by method name.
+using System.Collections;
 using UnityEngine;
 
 public class LoginManager : MonoBehaviour
@@ -23,31 +24,32 @@ public class LoginManager : MonoBehaviour
         }
     }
 
-    static bool IsConnected
-    {
-        get { return UM_GameServiceManager.Instance.ConnectionSate == UM_ConnectionState.CONNECTED; }
-    }
-
     public void Initialize()
     {
-        if (!IsConnected)
+        if (UM_GameServiceManager.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)
             UM_GameServiceManager.Instance.Connect();
     }
 
-    /// <summary>Signs in if needed, hides loadingObject, then calls callbackName on target (on failure only when callOnFail).</summary>
+    /// <summary>Signs in if needed with loadingObject shown, then hides it and calls callbackName on target, signed in or not (the callbacks check).</summary>
     public void LoginCheck(GameObject loadingObject, GameObject target, string callbackName, bool callOnFail)
     {
-        if (!IsConnected)
-            UM_GameServiceManager.Instance.Connect();
-        if (loadingObject != null)
-            loadingObject.SetActive(false);
-        if (target != null && (IsConnected || callOnFail))
-            target.SendMessage(callbackName, SendMessageOptions.DontRequireReceiver);
+        StartCoroutine(Run(loadingObject, target, callbackName, true));
     }
 
     public void LogOut(GameObject loadingObject, GameObject target, string callbackName)
     {
-        UM_GameServiceManager.Instance.Disconnect();
+        StartCoroutine(Run(loadingObject, target, callbackName, false));
+    }
+
+    IEnumerator Run(GameObject loadingObject, GameObject target, string callbackName, bool signIn)
+    {
+        if (loadingObject != null)
+            loadingObject.SetActive(true);
+        yield return null;
+        if (!signIn)
+            UM_GameServiceManager.Instance.Disconnect();
+        else if (UM_GameServiceManager.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)
+            UM_GameServiceManager.Instance.Connect();
         if (loadingObject != null)
             loadingObject.SetActive(false);
         if (target != null)

@@ -129,12 +129,11 @@ public class MainLobbyManager : MonoBehaviour
 
     private void Start()
     {
-        // If there is no stage data, the app has just started and the intro is shown. If there is
+        // If there is no stage data, the app has just started and EnterLobby has picked the menu. If there is
         // stage data, we have returned from a game, so the lobby opens and, where a jump target is
         // set, goes to the matching menu.
         if (Common.currentStageData == null)
         {
-            this.OnClickedMainButton(new GameObject("HOME"));
             Common.gamePlayMode = GamePlayMode.Size;
         }
         else
@@ -494,7 +493,7 @@ public class MainLobbyManager : MonoBehaviour
 
     private void ShowPackage(MainMenu selectedMainMenu = MainMenu.SIZE)
     {
-
+        this.packageShopContainer.PackageShopInitialize(selectedMainMenu == MainMenu.SHOP);
     }
 
     public void UpdateGoldCashMenu()

@@ -36,7 +36,6 @@ public class SettingContainer : MonoBehaviour
     public UIGrid bottomButtuns;
     public GDPRController gdprController;
     private string userSuppotUUID = string.Empty;
-    private string csUserUUID = string.Empty;
     private int supportRewardRequest;
 
     void Awake()
@@ -249,7 +248,7 @@ public class SettingContainer : MonoBehaviour
         {
             lastSaveTimeLabel.gameObject.SetActive(true);
             // The stored save time is converted to local time before it is formatted.
-            lastSaveTimeLabel.text = string.Format(StringDatabase.GetString("UI_LastSaveDate"), Common.mainUserInfo.GetSaveDateTime().ToLocalTime().ToString("yyyy -MM-dd HH:mm:ss"));
+            lastSaveTimeLabel.text = string.Format(StringDatabase.GetString("UI_LastSaveDate"), Common.mainUserInfo.GetSaveDateTime().ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"));
         }
     }
 
@@ -294,7 +293,7 @@ public class SettingContainer : MonoBehaviour
         // CS제품설정
         string url = GameDataBase.GetInstance().velrovoGameID_URL;
         WWWForm form = new WWWForm();
-        form.AddField("idx", csUserUUID);
+        form.AddField("idx", userSuppotUUID);
         form.AddField("gameid", GameDataBase.GetInstance().velrovoGameID);
 
         // Post the URL to the site and create a download object to get the result.

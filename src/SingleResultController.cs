@@ -99,6 +99,7 @@ public class SingleResultController : MonoBehaviour
 
     void OnSuccessResult()
     {
+        finalRewardGold = 0;
         // Below score2 means fewer than 3 stars, so a continue offer is shown and the reward and
         // exit groups are moved down to make room. At 3 stars the continue group is hidden and the
         // layout closes up.
@@ -307,7 +308,6 @@ public class SingleResultController : MonoBehaviour
 
     public void StartStageClearBonusCoinReward()
     {
-        InGameManager.Instance.WatchAdForDoubleReward();
         CytarenSdk.PlayVideo(DoubleResult);
     }
 

@@ -23,9 +23,15 @@ public class StageController : MonoBehaviour
         _instance = this;
     }
 
-    /// <summary>Before each kick: hit targets leave play, the others are re-armed.</summary>
+    /// <summary>Before each kick: hit targets leave play, the others are re-armed; in versus play all come back once none is left.</summary>
     public void OnResetTarget()
     {
+        if (Common.gamePlayMode >= GamePlayMode.Multi_0 && Common.gamePlayMode <= GamePlayMode.Multi_4 && destroyedTargets.Count >= targetObjects.Length)
+        {
+            foreach (GameObject target in targetObjects)
+                target.SetActive(true);
+            destroyedTargets.Clear();
+        }
         currentTargetControler = null;
         foreach (GameObject target in targetObjects)
         {

@@ -23,8 +23,10 @@ public class StageGroupController : MonoBehaviour
             StageData stage;
             bool exists = data.stageDatase.TryGetValue(groupIndex * Common.maxStageCountPerGroup + i, out stage);
             stageButtons[i].gameObject.SetActive(exists);
-            if (exists)
-                stageButtons[i].Initialize(stage, false);
+            if (!exists)
+                continue;
+            stageButtons[i].name = "Stage" + (stage.index + 1);
+            stageButtons[i].Initialize(stage, false);
         }
         Reset(onStageSelected);
     }

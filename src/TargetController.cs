@@ -10,7 +10,7 @@ public class TargetController : MonoBehaviour
     public GameObject playerEndPosition;
     /// <summary>The computer rival's aim point (optional).</summary>
     public GameObject targetCenter;
-    /// <summary>Rings in front of the target that must be broken first (optional).</summary>
+    /// <summary>Rings in front of the target that the ball must break first (optional).</summary>
     public GameObject[] tunnels;
     public bool isHitedTarget;
 
@@ -35,9 +35,13 @@ public class TargetController : MonoBehaviour
     {
     }
 
+    /// <summary>Before a kick: the target and its rings stand again.</summary>
     public virtual void RecoveryTarget()
     {
         isHitedTarget = false;
+        if (tunnels != null)
+            foreach (GameObject tunnel in tunnels)
+                tunnel.SetActive(true);
         OnEnableTarget(true);
     }
 
@@ -56,14 +60,17 @@ public class TargetController : MonoBehaviour
     {
         if (tunnels != null)
             foreach (GameObject tunnel in tunnels)
-                if (tunnel != null && tunnel.activeSelf)
+                if (tunnel.activeSelf)
                     return false;
         return true;
     }
 
+    /// <summary>Adds the points to the score and shows them over the spot that was hit.</summary>
     public void AddPoint(bool isMainPlayer, Vector3 position, int point, bool isCritical)
     {
         InGameManager.Instance.AddScore(isMainPlayer, point);
+        GameObject popup = NGUITools.AddChild(InGameManager.Instance.uiRoot.gameObject, Common.ResourceLoad("Prefabs/UI/ScorePopup") as GameObject);
+        popup.GetComponent<ScorePopupController>().Show(point, position, isCritical ? Color.yellow : Color.white, isCritical ? "CRITICAL" : "");
     }
 
     protected void OnDrawGizmosSelected()

@@ -4,7 +4,7 @@ using UnityEngine;
 public class TimmerController : MonoBehaviour
 {
     public UILabel timmerLabel;
-    /// <summary>Goes below 0 when time is up; stays 0 on a stage without a limit.</summary>
+    /// <summary>Goes below 0 when time is up; a stage without a limit never counts down.</summary>
     public float currentRemainTime;
     bool isTimed;
 
@@ -25,7 +25,6 @@ public class TimmerController : MonoBehaviour
 
     void ShowTime()
     {
-        if (timmerLabel != null)
-            timmerLabel.text = ((int)System.Math.Ceiling(System.Math.Max(0f, currentRemainTime))).ToString();
+        timmerLabel.text = isTimed ? Mathf.CeilToInt(Mathf.Max(0f, currentRemainTime)).ToString() : "-";
     }
 }

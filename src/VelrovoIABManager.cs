@@ -39,6 +39,8 @@ public class VelrovoIABManager : MonoBehaviour {
 	
 	public void Initialize()
 	{
+		velrovoIAB = VelrovoGoogleIAB.Instance;
+		velrovoIAB.Init();
 	}
 
 

@@ -1,4 +1,4 @@
-// Stand-in for the sign-in, game-service and real-time multiplayer plugins: a local player, recorded achievements and scores, nobody to match.
+// Stand-in for the sign-in, game-service and real-time multiplayer plugins: a local player, recorded achievements, scores and saved games, nobody to match.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -70,7 +70,7 @@ public class UM_Leaderboard
     public string id, IOSId, AndroidId;
 }
 
-/// <summary>Signs in at once as the local player; keeps unlocked achievements and best scores.</summary>
+/// <summary>Signs in at once as the local player; keeps unlocked achievements, best scores and saved games.</summary>
 public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 {
     public static Action OnPlayerDisconnected = delegate { };
@@ -79,6 +79,8 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
     public UM_ConnectionState ConnectionSate { get; private set; }
     public readonly List<string> unlockedAchievements = new List<string>();
     public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+    /// <summary>The signed-in player's saved games by slot name.</summary>
+    public readonly Dictionary<string, string> savedGames = new Dictionary<string, string>();
 
     public void Connect()
     {
@@ -200,6 +202,8 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
         string name = Singleton<GooglePlayManager>.Instance.player.name;
         currentRoom = new GP_RTM_Room { status = GP_RTM_RoomStatus.ROOM_STATUS_AUTO_MATCHING };
         currentRoom.participants.Add(new GP_Participant { id = "p_local", playerId = "local", DisplayName = name });
+        ActionRoomCreated(GP_GamesStatusCodes.OK);
+        ActionRoomAutomatching();
     }
 
     public void LeaveRoom() { RoomInit(); }

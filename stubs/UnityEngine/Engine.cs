@@ -37,6 +37,8 @@ namespace UnityEngine
         public static IEnumerable<GameObject> RootObjects => objects.FindAll(g => !g.destroyed && g.transform.parent is null);
         public static int RegisterLayer(string name, int index = -1) => LayerMask.Register(name, index);
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every active script.</summary>
+        public static void Pause(bool paused) { foreach (Component c in comps.ToArray()) if (c is MonoBehaviour mb && mb.isOn && !mb.destroyed) Messages.Call(mb, "OnApplicationPause", paused, true); }
 
         public static void Reset()
         {
@@ -45,6 +47,7 @@ namespace UnityEngine
             suspend = 0; assetMode = false; fixedAccumulator = 0;
             Time.Reset();
             Input.Clear();
+            GUI.pressed.Clear();
             Resources.cache.Clear();
             Physics.Reset();
             Errors.Clear(); OpenedUrls.Clear(); QuitRequested = false;
@@ -119,6 +122,7 @@ namespace UnityEngine
             Animator.UpdateAll(Time.deltaTime);
             Phase("LateUpdate");
             Phase("OnGUI");
+            GUI.pressed.Clear();
             for (int guard = 0; guard < 10; guard++)
             {
                 var due = pendingDestroys.FindAll(p => p.at <= Time.time);

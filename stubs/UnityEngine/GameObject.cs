@@ -15,12 +15,15 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name)
+        public GameObject(string name) : this(name, Type.EmptyTypes) { }
+        // A RectTransform among the components takes the Transform's place, as in Unity.
+        public GameObject(string name, params Type[] components)
         {
             this.name = name;
             inScene = !EngineHost.assetMode;
             if (inScene) EngineHost.objects.Add(this);
-            AddComponent(typeof(Transform));
+            AddComponent(Array.Find(components, typeof(Transform).IsAssignableFrom) ?? typeof(Transform));
+            foreach (Type t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
 
         public GameObject gameObject => this;

@@ -225,7 +225,8 @@ namespace UnityEngine
     {
         static readonly System.Random rng = new System.Random();
         public static float Range(float min, float max) => (float)(min + ((double)max - min) * rng.NextDouble());
-        public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
+        // As in Unity, max is never returned: with min above max the result lies in (max, min].
+        public static int Range(int min, int max) => min == max ? min : min < max ? rng.Next(min, max) : min - rng.Next(min - max);
         public static float RandomRange(float min, float max) => Range(min, max);
         public static int RandomRange(int min, int max) => Range(min, max);
         public static Vector3 insideUnitSphere

@@ -1,5 +1,7 @@
 // Stand-in for the rest of UnityEngine the scripts touch: Debug, Input, audio, materials and renderers, textures,
 // IMGUI, settings and the few UnityEngine.UI / UnityEngine.Events types. They keep what is set on them and answer from it.
+// IMGUI buttons report a click only after GUI.Press(text) (stand-in-only; a button with no text goes by its tooltip);
+// the press holds for the OnGUI pass of the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -163,6 +165,7 @@ namespace UnityEngine
         public Color GetPixelBilinear(float u, float v) =>
             Pixels.Length == 0 ? new Color(0, 0, 0, 0) : Pixels[Mathf.Clamp(Mathf.FloorToInt(v * height), 0, height - 1) * width + Mathf.Clamp(Mathf.FloorToInt(u * width), 0, width - 1)];
         public Color32[] GetPixels32() => new Color32[Pixels.Length];
+        public void SetPixel(int x, int y, Color color) => Pixels[y * width + x] = color;
     }
     public class Sprite : Object
     {
@@ -173,7 +176,8 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         public Object mainAsset { get; set; }
-        public static AssetBundle LoadFromMemory(byte[] binary) => null;
+        // Bundles are art here: the main asset of one made from bytes is a TextAsset of those bytes.
+        public static AssetBundle LoadFromMemory(byte[] binary) => new AssetBundle { mainAsset = new TextAsset(binary) };
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
@@ -185,14 +189,16 @@ namespace UnityEngine
     }
     public static class GUI
     {
+        internal static readonly HashSet<string> pressed = new HashSet<string>();
         public static GUISkin skin { get; set; }
         public static string tooltip { get; set; } = "";
-        public static bool Button(Rect position, GUIContent content) => false;
+        public static void Press(string label) => pressed.Add(label);
+        public static bool Button(Rect position, GUIContent content) => pressed.Contains(content.text == "" ? content.tooltip : content.text);
         public static void Label(Rect position, string text) { }
     }
     public static class GUILayout
     {
-        public static bool Button(string text) => false;
+        public static bool Button(string text) => GUI.pressed.Contains(text);
         public static void Label(string text) { }
         public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
