@@ -70,7 +70,7 @@ public class TargetController : MonoBehaviour
     {
         InGameManager.Instance.AddScore(isMainPlayer, point);
         GameObject popup = NGUITools.AddChild(InGameManager.Instance.uiRoot.gameObject, Common.ResourceLoad("Prefabs/UI/ScorePopup") as GameObject);
-        popup.GetComponent<ScorePopupController>().Show(point, position, isCritical ? Color.yellow : Color.white, isCritical ? "CRITICAL" : "");
+        popup.GetComponent<ScorePopupController>().Show(point, position, isCritical ? Color.red : Color.white, isCritical ? "CRITICAL" : "");
     }
 
     protected void OnDrawGizmosSelected()
