@@ -44,6 +44,8 @@ public class BillingManager : MonoBehaviour {
             return;
         isInitialized = false;
         isRestored = false;
+        UM_InAppPurchaseManager.Client.OnServiceConnected += OnBillingConnectFinishedAction;
+        UM_InAppPurchaseManager.Client.Connect();
     }
 
     void OnBillingConnectFinishedAction(UM_BillingConnectionResult result)

@@ -15,8 +15,12 @@ public class ChildTriggerSender : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
+        BallController ball = collider.GetComponent<BallController>();
         for (Transform t = transform.parent; t != null; t = t.parent)
         {
+            TargetController target = t.GetComponent<TargetController>();
+            if (target != null && ball != null)
+                target.hitKicker = ball.playerController;
             t.gameObject.SendMessage("OnTriggerEnterToChild", collider, SendMessageOptions.DontRequireReceiver);
             if (isHitTarget)
                 t.gameObject.SendMessage("OnTriggerEnterToChildHitTarget", gameObject, SendMessageOptions.DontRequireReceiver);

@@ -13,6 +13,8 @@ public class TargetController : MonoBehaviour
     /// <summary>Rings in front of the target that the ball must break first (optional).</summary>
     public GameObject[] tunnels;
     public bool isHitedTarget;
+    /// <summary>The kicker whose ball last entered this target; a hit scores for that kicker.</summary>
+    public PlayerController hitKicker;
 
     void Awake()
     {
@@ -68,7 +70,7 @@ public class TargetController : MonoBehaviour
     /// <summary>Adds the points to the score and shows them over the spot that was hit.</summary>
     public void AddPoint(bool isMainPlayer, Vector3 position, int point, bool isCritical)
     {
-        InGameManager.Instance.AddScore(isMainPlayer, point);
+        InGameManager.Instance.AddScore(isMainPlayer && (hitKicker == null || hitKicker.isMainPlayer), point);
         GameObject popup = NGUITools.AddChild(InGameManager.Instance.uiRoot.gameObject, Common.ResourceLoad("Prefabs/UI/ScorePopup") as GameObject);
         popup.GetComponent<ScorePopupController>().Show(point, position, isCritical ? Color.red : Color.white, isCritical ? "CRITICAL" : "");
     }

@@ -6,6 +6,8 @@ public static partial class InGameScene
 {
     static partial void BuildVersus(InGameManager m, GameObject ui, GameObject stadium)
     {
+        // The player's swipe starts enabled (its inspector value): versus play never turns it on in code.
+        m.playerController.kickController.isEnableController = true;
         m.rivalPlayerController = Kicker("Rival", false, Obj("RivalGoalPosition", stadium).transform);
         m.victoryPlayerPos = Obj("VictoryPosition", stadium).transform;
         m.victoryPlayerPos.position = new Vector3(-1, 0, 30);
@@ -37,6 +39,7 @@ public static partial class InGameScene
         m.multiResultController.winnerLabel = Label("WinnerLabel", r);
         m.multiResultController.coinLabel = Label("CoinLabel", r);
         m.multiResultController.winnerFlagTexture = Add<UITexture>("WinnerFlag", r);
-        Button("InfoGroup/GoToLobbyButton", r, m, "OnExitGame");
+        // Back to the lobby's MULTI menu.
+        Button("InfoGroup/GoToLobbyButton", r, m.singleResultController, "GoNewMultiMenu");
     }
 }

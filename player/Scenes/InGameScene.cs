@@ -46,7 +46,7 @@ public static partial class InGameScene
         m.singleResultController = Results(m, ui);
         Pause(m, ui);
         Tutorials(m, ui);
-        m.chargePopupController = ChargePopup(ui);
+        m.chargePopupController = LobbyScene.BuildChargeShop(Obj("ChargePopup", ui, false));
         BuildVersus(m, ui, stadium);
     }
 
@@ -251,27 +251,6 @@ public static partial class InGameScene
         Button("Anchor/SkipButton", go, m, "OnSkipTutorial");
         go.SetActive(false);
         return go;
-    }
-
-    /// <summary>The charge popup's place: its dia and gold pack buttons with their labels.</summary>
-    public static ChageDiaCoinController ChargePopup(GameObject parent)
-    {
-        ChageDiaCoinController c = Add<ChageDiaCoinController>("ChargePopup", parent);
-        GameObject go = c.gameObject;
-        c.diaButtons = new GameObject[3];
-        c.coinButtons = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            c.diaButtons[i] = Obj("DiaButtons/Dia" + i, go);
-            c.coinButtons[i] = Obj("CoinButtons/Gold" + i, go);
-            foreach (GameObject b in new[] { c.diaButtons[i], c.coinButtons[i] })
-                foreach (string l in new[] { "TitleLabel", "CountLabel", "PriceLabel" })
-                    Label(l, b);
-        }
-        c.purchaseInfoObj = Obj("PurchaseInfo", go);
-        Button("CloseButton", go, c, "ClosePopup");
-        go.SetActive(false);
-        return c;
     }
 
     static partial void BuildVersus(InGameManager m, GameObject ui, GameObject stadium);

@@ -94,6 +94,12 @@ public class UM_InAppClient
     public Action<UM_BillingConnectionResult> OnServiceConnected = delegate { };
     public Action<UM_PurchaseResult> OnPurchaseFinished = delegate { };
 
+    /// <summary>The store service is reachable: it connects (paying is what fails).</summary>
+    public void Connect()
+    {
+        OnServiceConnected(new UM_BillingConnectionResult { isSuccess = true });
+    }
+
     public void Purchase(string productId)
     {
         bool paid = StoreStandIn.TestPaid;

@@ -89,6 +89,27 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheInGameChargePopupSellsAsTheLobbysDoes()
+    {
+        TestHost.ToLobby();
+        Player.Click("Stage1");
+        Player.Click("SelectedStage/Play");
+        Player.Wait(3f);
+        // Opened as a continue with too little cash opens it.
+        InGameManager.Instance.chargePopupController.gameObject.SetActive(true);
+        Player.Wait(0.1f);
+        Player.Click("ChargePopup/Dia/2");
+        Assert.Equal("Purchase cancelled.", DialogText());
+        Assert.False(InGameManager.Instance.loadingUI.activeSelf);
+        Confirm();
+        Player.Click("ChargePopup/Gold/3");
+        Confirm();
+        Assert.Equal(4000, User.gold);
+        Assert.Equal(20, User.cash);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void ThePackagePopupListsAnUnownedPackageAndTheStoreAnswersUnpaid()
     {
         ToShopWithPackages();
@@ -169,8 +190,8 @@ public class ShopTests
         billing.StartPurchasePackage(GameDataBase.GetInstance().packageDatase[0], () => got += "paid ", () => got += "failed ", () => got += "cancelled ");
         Assert.Equal("cancelled cancelled ", got);
 
-        // The unified store reports its connection; the iOS restore then finds no transaction.
-        billing.gameObject.SendMessage("OnBillingConnectFinishedAction", new UM_BillingConnectionResult { isSuccess = true }, SendMessageOptions.RequireReceiver);
+        // The unified store connects; the iOS restore then finds no transaction.
+        billing.Initialize();
         string log = Log(() => { billing.OnRestoringPurchases(); billing.OnRestoringPurchases(); });
         Assert.Equal(2, log.Split("OnRestoringPurchases").Length - 1);
         Assert.Null(UnityEngine.Object.FindObjectOfType<DialogController>());
