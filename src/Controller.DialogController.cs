@@ -105,8 +105,8 @@ public class DialogController : MonoBehaviour
     }
 
     /// <summary>
-    /// On a CONFIRM dialog with a callback, back runs that callback but leaves the dialog open;
-    /// without one, it closes like cancel.
+    /// On a CONFIRM dialog with a callback, back confirms and closes the dialog; without one, it
+    /// closes like cancel.
     /// </summary>
     public void AndroidBackKey()
     {
