@@ -16,6 +16,7 @@ public class PlatformToolsManager : MonoBehaviour {
 			{
 				var obj = new GameObject ("PlatformToolsManager");
 				_instance = obj.AddComponent<PlatformToolsManager> ();
+				_instance.Initialize ();
 				DontDestroyOnLoad (obj);
 			}
 
@@ -31,7 +32,8 @@ public class PlatformToolsManager : MonoBehaviour {
 	/// Initialize
 	/// </summary>
 	public void Initialize () {
-
+		clientVersion = GetAppBundleVersion ();
+		clientVersionCode = GetAppBuildCode ();
 	}
 
 	/// <summary>

@@ -148,6 +148,7 @@ public class LobbyTests
     {
         TestHost.ToLobby();
         Player.Click("TopRightAnchor/Setting");
+        Assert.Equal("VER." + Application.version + " ", Text("Setting/Version"));
         Player.Click("Setting/SettingBGM");
         Assert.Equal("Music Off", Text("SettingBGM/Label"));
         Assert.False(Prefs.GetBoolean(PrefsKeys.SettingBGM, true));
