@@ -14,6 +14,7 @@ public class IntroLobbyTests
         Assert.Equal("30", LobbyTests.Text("TopLeftAnchor/Cash"));
         Assert.NotNull(Player.Find("CenterAnchor/Stage"));
         Assert.Null(Player.Find("CenterAnchor/Home"));
+        Assert.Equal(6, UltimateMobileSettings.Instance.InAppProducts.Count);
         Assert.Empty(EngineHost.Errors);
 
         Common.mainUserInfo.gold = 4321;
