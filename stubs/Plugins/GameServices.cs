@@ -193,9 +193,7 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
     public static Action<GP_RTM_Network_Package> ActionDataRecieved = delegate { };
 
     public GP_RTM_Room currentRoom { get; private set; } = new GP_RTM_Room();
-    public int variant;
-
-    public void SetVariant(int variant) { this.variant = variant; }
+    public void SetVariant(int variant) { }
 
     public void FindMatch(int minPlayers, int maxPlayers)
     {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInOutExpo, easeInOutBack }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     enum Kind { MoveTo, MoveBy, RotateBy }
 
@@ -29,13 +29,13 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>"path" (Vector3[]) to follow, or "position" to reach, in world space.</summary>
+    /// <summary>"path" (Vector3[]) to follow, in world space.</summary>
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveTo); }
 
-    /// <summary>"amount" or "x"/"y"/"z" to move by, along the object's own axes.</summary>
+    /// <summary>"x"/"y"/"z" to move by, along the object's own axes.</summary>
     public static void MoveBy(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveBy); }
 
-    /// <summary>"amount" or "x"/"y"/"z" in full turns about the object's own axes.</summary>
+    /// <summary>"x"/"y"/"z" in full turns about the object's own axes.</summary>
     public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args, Kind.RotateBy); }
 
     static void Launch(GameObject target, Hashtable args, Kind kind)
@@ -60,35 +60,26 @@ public class iTween : MonoBehaviour
 
     static Vector3 Amount(Hashtable args)
     {
-        Vector3 v = args["amount"] is Vector3 a ? a : Vector3.zero;
-        return new Vector3(Number(args, "x", v.x), Number(args, "y", v.y), Number(args, "z", v.z));
+        return new Vector3(Number(args, "x", 0f), Number(args, "y", 0f), Number(args, "z", 0f));
     }
 
-    // Taken when the delay is over, as iTween does.
+    // Taken when the delay is over.
     void Begin()
     {
         started = true;
         Transform t = transform;
         from = t.position;
         startRotation = t.localRotation;
-        float distance;
         if (kind == Kind.RotateBy)
-        {
             amount = Amount(args) * 360f;
-            distance = amount.magnitude;
-        }
         else if (kind == Kind.MoveBy)
-        {
             to = from + t.rotation * Amount(args);
-            distance = Vector3.Distance(from, to);
-        }
         else
         {
             path = args["path"] as Vector3[];
-            to = args["position"] is Vector3 p ? p : from;
-            distance = path != null ? PathLength() : Vector3.Distance(from, to);
+            to = from;
         }
-        time = args["speed"] != null ? distance / Number(args, "speed", 1f) : Number(args, "time", 1f);
+        time = Number(args, "time", 1f);
     }
 
     void Update()
@@ -106,12 +97,11 @@ public class iTween : MonoBehaviour
         {
             object onComplete = args["oncomplete"];
             if (onComplete != null)
-                gameObject.SendMessage(onComplete.ToString(), args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
+                gameObject.SendMessage(onComplete.ToString(), SendMessageOptions.DontRequireReceiver);
             Destroy(this);
             return;
         }
-        if (loop == LoopType.pingPong)
-            reverse = !reverse;
+        reverse = !reverse;
         elapsed -= time;
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
         public string functionName;
         public string stringParameter;
         public float floatParameter;
-        public int intParameter;
     }
 
     public struct AnimatorStateInfo
@@ -88,15 +87,14 @@ namespace UnityEngine
         bool Fire(AnimationEvent e)
         {
             bool any = Messages.Send(gameObject, e.functionName, null, t =>
-                t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter : t == typeof(AnimationEvent) ? e : null);
-            if (!any) Debug.LogError("'" + name + "' AnimationEvent '" + e.functionName + "' has no receiver!");
+                t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(AnimationEvent) ? e : null);
+            if (!any) Debug.LogError("Animation event " + e.functionName + " on " + name + " found no method to call.");
             return true;
         }
     }
 
     public class AnimationState
     {
-        public string name { get; internal set; }
         public float speed { get; set; } = 1;
     }
 
@@ -111,11 +109,10 @@ namespace UnityEngine
             get
             {
                 if (states.TryGetValue(name, out AnimationState s)) return s;
-                return clips.Exists(c => c.name == name) ? states[name] = new AnimationState { name = name } : null;
+                return clips.Exists(c => c.name == name) ? states[name] = new AnimationState() : null;
             }
         }
         public bool Play() => isPlaying = clips.Count > 0;
-        public bool Play(string animation) => isPlaying = this[animation] != null;
         public void Stop() { isPlaying = false; }
     }
 }

@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             if (!scenes.TryGetValue(name, out Action build))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("No scene named " + name + " is registered.");
                 return;
             }
             foreach (GameObject g in RootObjects) if (!g.keep) DestroyNow(g);
@@ -116,7 +116,7 @@ namespace UnityEngine
                 if (i.owner == null) { invokes.Remove(i); continue; }
                 if (Time.time < i.at || !invokes.Contains(i)) continue;
                 if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
-                if (!Messages.Call(i.owner, i.method)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+                if (!Messages.Call(i.owner, i.method)) Debug.LogError("Invoke: no method " + i.owner.GetType().Name + "." + i.method + ".");
             }
             RunCoroutines();
             Animator.UpdateAll(Time.deltaTime);
@@ -201,14 +201,14 @@ namespace UnityEngine
             if (o is null || o.destroyed) return;
             if (o is GameObject go)
             {
-                if (!go.inScene) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+                if (!go.inScene) { Debug.LogError("A loaded asset can't be destroyed: " + go.name); return; }
                 if (go.activeInHierarchy) Deactivate(go);
                 DestroyTree(go);
                 go.transform.parent?.children.Remove(go.transform);
                 objects.RemoveAll(g => g.destroyed);
                 comps.RemoveAll(c => c.destroyed);
             }
-            else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            else if (o is Transform) Debug.LogError("A Transform can't be destroyed on its own; destroy its GameObject.");
             else if (o is Component c)
             {
                 if (c is MonoBehaviour mb) { Disable(mb, true); if (mb.awoken) Messages.Call(mb, "OnDestroy"); }
@@ -286,7 +286,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -294,13 +293,13 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt; deltaTime = dt * timeScale;
-            unscaledTime += dt; realtimeSinceStartup += dt;
+            unscaledTime += dt;
             time += deltaTime; timeSinceLevelLoad += deltaTime;
             frameCount++;
         }
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = 0;
             frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
         }
     }
@@ -310,11 +309,10 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, Android = 11 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {

@@ -7,12 +7,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Log = 3 }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message)
         {
@@ -27,24 +26,16 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
-    }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
         static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         public static Vector3 mousePosition { get; private set; }
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => mouseHeld[button];
         public static bool GetMouseButtonDown(int button) => mouseDown[button];
         public static bool GetMouseButtonUp(int button) => mouseUp[button];
 
@@ -52,7 +43,7 @@ namespace UnityEngine
         static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);
-            if (!pressed && held.Remove(key)) up.Add(key);
+            if (!pressed) held.Remove(key);
         }
         public static void SetKeyDown(KeyCode key) { SetKey(key, true); tapped.Add(key); }
         public static void SetMouseButton(int button, bool pressed)
@@ -65,7 +56,7 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear();
+            down.Clear();
             Array.Clear(mouseDown, 0, 3); Array.Clear(mouseUp, 0, 3);
             foreach (KeyCode k in tapped) SetKey(k, false);
             tapped.Clear();
@@ -77,13 +68,9 @@ namespace UnityEngine
     }
 
     public class ScriptableObject : Object { }
-    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
-    public class AndroidJavaObject : IDisposable
-    {
-        public AndroidJavaObject(string className, params object[] args) { }
-        public void Dispose() { }
-    }
-    public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
+    public class UnityException : Exception { }
+    public class AndroidJavaObject { }
+    public interface ICanvasRaycastFilter { }
     public static class QualitySettings { public static int vSyncCount { get; set; } }
 
     public class AudioClip : Object { }
@@ -120,9 +107,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material[] m_Materials = new Material[0];
-        [SerializeField] bool m_Enabled = true;
         readonly HashSet<Material> own = new HashSet<Material>(ReferenceEqualityComparer.Instance);
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => sharedMaterials = new[] { value }; }
         public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set { m_Materials = (Material[])value.Clone(); own.Clear(); } }
         public Material material { get => materials.Length > 0 ? materials[0] : null; set => sharedMaterial = value; }
@@ -148,8 +133,7 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer { }
     public class LineRenderer : Renderer
     {
-        readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
-        public void SetPosition(int index, Vector3 position) => points[index] = position;
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class Texture : Object
@@ -228,7 +212,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => transform as RectTransform;
     }
     public class Image : Graphic

@@ -24,11 +24,7 @@ namespace UnityEngine
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
@@ -53,7 +49,7 @@ namespace UnityEngine
     {
         internal static Object Clone(Object original, Transform parent, bool placed, Vector3 pos, Quaternion rot)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original == null) throw new ArgumentException("Instantiate: the original is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null) return CloneAsset(original);
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -143,12 +139,12 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; } }
+    public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

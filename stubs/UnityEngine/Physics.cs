@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, VelocityChange = 2 }
 
     public static class Physics
     {
@@ -22,9 +22,9 @@ namespace UnityEngine
             {
                 if (!(c is Rigidbody rb) || rb.destroyed || !rb.gameObject.activeInHierarchy) continue;
                 if (rb.isKinematic) { rb.velocity = rb.angularVelocity = Vector3.zero; Contacts(rb, cols); continue; }
-                Vector3 v = rb.velocity + rb.force / rb.mass * dt;
+                Vector3 v = rb.velocity + rb.force * dt;
                 if (rb.useGravity) v += gravity * dt;
-                Vector3 w = rb.angularVelocity + rb.torque / rb.mass * dt;
+                Vector3 w = rb.angularVelocity + rb.torque * dt;
                 rb.force = rb.torque = Vector3.zero;
                 if (w.magnitude > rb.maxAngularVelocity) w = w.normalized * rb.maxAngularVelocity;
                 rb.velocity = v; rb.angularVelocity = w;
@@ -73,12 +73,11 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        [SerializeField] float m_Mass = 1, m_MaxAngularVelocity = 7;
+        [SerializeField] float m_MaxAngularVelocity = 7;
         [SerializeField] bool m_UseGravity = true, m_IsKinematic;
         internal Vector3 force, torque;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public float mass { get => m_Mass; set => m_Mass = Mathf.Max(value, 1e-7f); }
         public float maxAngularVelocity { get => m_MaxAngularVelocity; set => m_MaxAngularVelocity = value; }
         public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
@@ -90,8 +89,6 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: force += f; break;
-                case ForceMode.Acceleration: force += f * mass; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
                 case ForceMode.VelocityChange: velocity += f; break;
             }
         }
@@ -101,13 +98,10 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: torque += t; break;
-                case ForceMode.Acceleration: torque += t * mass; break;
-                case ForceMode.Impulse: angularVelocity += t / mass; break;
                 case ForceMode.VelocityChange: angularVelocity += t; break;
             }
         }
-        public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * t, mode);
-        public void AddRelativeTorque(float x, float y, float z) => AddRelativeTorque(new Vector3(x, y, z));
+        public void AddRelativeTorque(float x, float y, float z) => AddTorque(transform.rotation * new Vector3(x, y, z));
         public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode = ForceMode.Force)
         {
             AddForce(f, mode);
@@ -128,11 +122,9 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        [SerializeField] Vector3 m_Center;
         [SerializeField] float m_Radius = 0.5f;
-        public Vector3 center { get => m_Center; set => m_Center = value; }
         public float radius { get => m_Radius; set => m_Radius = value; }
-        internal Vector3 WorldCenter => transform.TransformPoint(m_Center);
+        internal Vector3 WorldCenter => transform.position;
         internal float WorldRadius { get { Vector3 s = transform.lossyScale; return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 
         internal override bool Overlap(Vector3 c, float r, out Vector3 normal, out float depth)

@@ -36,7 +36,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public byte[] bytes => data;
         public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
@@ -57,7 +56,6 @@ namespace UnityEngine
             return cache[path] = PrefabLoader.Load(file + ".prefab", path);
         }
         public static T Load<T>(string path) where T : Object => Load(path) as T;
-        public static Object Load(string path, Type systemTypeInstance) { Object o = Load(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
     }
 
     static class PrefabLoader

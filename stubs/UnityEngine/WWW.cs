@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public byte[] data => Encoding.UTF8.GetBytes(new FormUrlEncodedContent(fields).ReadAsStringAsync().Result);
     }
 
 
@@ -26,7 +24,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             task = Fetch(form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form.fields)));
         }
 
@@ -41,9 +38,7 @@ namespace UnityEngine
             catch (Exception e) { m_Error = e.InnerException?.Message ?? e.Message; }
         }
 
-        public string url { get; }
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1 : 0;
         public string error => isDone ? m_Error : null;
         public byte[] bytes => isDone ? result ?? new byte[0] : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);

@@ -19,6 +19,7 @@ public static class TestHost
         Common.rivalUserInfo = null;
         Common.currentStageData = null;
         Common.gamePlayMode = GamePlayMode.Career;
+        StoreStandIn.TestPaid = false;
     }
 
     /// <summary>Starts the player as a new user and runs the intro until the lobby is up.</summary>
