@@ -195,4 +195,24 @@ public class InGameTests
         Assert.Equal(reward.ToString(), Text("MiniResult/RewardCoinLabel"));
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void TheReviewPromptShowsOnceFromItsStageAndConfirmOpensTheStore()
+    {
+        StartStage(2);
+        User.currentStageIndex = 2;
+        EndWith(40);
+        Player.Wait(2f);
+        Assert.Equal("Enjoying the game? Please rate it.", Text("Dialog(Clone)/ContextLabel"));
+        Player.Click("Dialog(Clone)/ConfirmButton");
+        Assert.Contains(GameDataBase.GetInstance().marketUrl, EngineHost.OpenedUrls);
+        Player.Click("WinResult/ButtonGrid/NextStageButton");
+        Player.Wait(3f);
+        EndWith(50);
+        Player.Wait(2f);
+        Assert.Equal(4, User.currentStageIndex);
+        Assert.False(Shown("Dialog(Clone)"));
+        Assert.Equal(1, Prefs.GetInt(PrefsKeys.ReviewPopupShowCount));
+        Assert.Empty(EngineHost.Errors);
+    }
 }

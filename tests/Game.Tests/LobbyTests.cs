@@ -266,4 +266,54 @@ public class LobbyTests
         Assert.Contains("Achievements UI: unlocked [ach_stage_star, ach_easy_win]", shown.ToString());
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void TheSettingsConsentButtonReviewsAnEarlierAgreementAndDisagreeAsksBeforeQuitting()
+    {
+        TestHost.ToLobby();
+        Player.Click("TopRightAnchor/Setting");
+        Assert.Null(Player.Find("Setting/GDPR"));
+        Prefs.SetBoolean(PrefsKeys.isAgreeGDPR, true);
+        Application.LoadLevel("MainLobby");
+        Player.Wait(1f);
+        Player.Click("TopRightAnchor/Setting");
+        Player.Click("Setting/GDPR");
+        Assert.True(Player.Click("SettingGDPRCheck/Agree"));
+        Assert.Null(Player.Find("GDPR/SettingGDPRCheck"));
+        Assert.True(Prefs.GetBoolean(PrefsKeys.isAgreeGDPR, false));
+        Player.Click("Setting/GDPR");
+        Assert.True(Player.Click("SettingGDPRCheck/Disagree"));
+        Assert.NotNull(Player.Find("GDPR/SettingGDPRAppClose/Quit"));
+        Player.Click("SettingGDPRAppClose/Close");
+        Assert.Null(Player.Find("GDPR/SettingGDPRAppClose"));
+        Assert.NotNull(Player.Find("GDPR/SettingGDPRCheck"));
+        Assert.True(Prefs.GetBoolean(PrefsKeys.isAgreeGDPR, false));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TheDebugButtonsAddMoneyAndClearOrResetTheStages()
+    {
+        TestHost.ToLobby();
+        Player.Click("TopRightAnchor/Setting");
+        Assert.Null(Player.Find("Setting/Debug"));
+        MainLobbyManager._instance.settingContainer.debugButtonGroup.SetActive(true);
+        Player.Click("Debug/AddGold");
+        Player.Click("Debug/AddCash");
+        Assert.Equal(Common.initAddGoldPerUser + 9999999, Common.mainUserInfo.gold);
+        Assert.Equal(Common.initAddDiaPerUser + 9999999, Common.mainUserInfo.cash);
+        Player.Click("Debug/ClearStage");
+        Assert.Equal(1, Common.mainUserInfo.currentStageIndex);
+        Assert.Equal(3, Common.mainUserInfo.stageStars[0]);
+        Assert.Equal("STAGE 2\nClear", Text("Debug/StageClearStep"));
+        Player.Click("Debug/AllClearStage");
+        Player.Click("Debug/ClearStage");
+        Assert.Equal(10, Common.mainUserInfo.currentStageIndex);
+        Assert.All(Common.mainUserInfo.stageStars, stars => Assert.Equal(3, stars));
+        Player.Click("Debug/InitStage");
+        Assert.Equal(0, Common.mainUserInfo.currentStageIndex);
+        Assert.All(Common.mainUserInfo.stageStars, stars => Assert.Equal(0, stars));
+        Assert.Equal("STAGE 1\nClear", Text("Debug/StageClearStep"));
+        Assert.Empty(EngineHost.Errors);
+    }
 }
