@@ -40,6 +40,18 @@ public static class SceneKit
         return label;
     }
 
+    /// <summary>A dressed player model at bodyPath: a body with its five part materials, and hair and glasses mounts.</summary>
+    public static PlayerPartsController PartsModel(GameObject go, string bodyPath)
+    {
+        PlayerPartsController parts = go.AddComponent<PlayerPartsController>();
+        parts.partsMaterials = new Material[0];
+        parts.playerModel = Obj(bodyPath, go);
+        parts.playerModel.AddComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { new Material(), new Material(), new Material(), new Material(), new Material() };
+        parts.headItemPosition = Obj(bodyPath + "/Head", go);
+        parts.glassesPosition = Obj(bodyPath + "/Head/Glasses", go);
+        return parts;
+    }
+
     /// <summary>A button whose onClick calls method on target, passing param when the method takes one.</summary>
     public static GameObject Button(string path, GameObject parent, MonoBehaviour target, string method, Object param = null, bool active = true)
     {

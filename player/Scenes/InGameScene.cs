@@ -73,12 +73,7 @@ public static partial class InGameScene
         animator.clips.Add(Kick("PowerKick", 0.35f));
         p.kickerObject.AddComponent<AnimationUserController>().playerController = p;
 
-        PlayerPartsController parts = go.AddComponent<PlayerPartsController>();
-        parts.partsMaterials = new Material[0];
-        parts.playerModel = Obj("Kicker/Model", go);
-        parts.playerModel.AddComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { new Material(), new Material(), new Material(), new Material(), new Material() };
-        parts.headItemPosition = Obj("Kicker/Model/Head", go);
-        parts.glassesPosition = Obj("Kicker/Model/Head/Glasses", go);
+        PlayerPartsController parts = PartsModel(go, "Kicker/Model");
         p.playerPartController = parts;
 
         GameObject ball = Obj("Ball", go);

@@ -112,15 +112,10 @@ public static partial class LobbyScene
         return graph;
     }
 
-    /// <summary>The dressed player: a body with its five part materials, hair and glasses mounts, and a ball.</summary>
+    /// <summary>The dressed player with its own ball.</summary>
     static PlayerPartsController PlayerModel(GameObject go)
     {
-        PlayerPartsController parts = go.AddComponent<PlayerPartsController>();
-        parts.partsMaterials = new Material[0];
-        parts.playerModel = Obj("Body", go);
-        parts.playerModel.AddComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { new Material(), new Material(), new Material(), new Material(), new Material() };
-        parts.headItemPosition = Obj("Body/Head", go);
-        parts.glassesPosition = Obj("Body/Head/Glasses", go);
+        PlayerPartsController parts = PartsModel(go, "Body");
         parts.ballObject = Obj("Ball", go);
         parts.ballObject.AddComponent<MeshRenderer>();
         return parts;
