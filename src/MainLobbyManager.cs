@@ -768,6 +768,9 @@ public class MainLobbyManager : MonoBehaviour
         // The cooldown is set before the reward is granted, so the same ad callback cannot grant
         // the reward twice.
         SetLastWatchTime();
+        // As AddRewardAds does, the video time starts the reward video countdown that shows the mini game.
+        Common.mainUserInfo.SetShowRewardVideoTime(DateTime.UtcNow);
+        isPossibleShowRewardVideo = false;
         Common.mainUserInfo.SetUserGold(60000, "Free");
         Common.mainUserInfo.SetUserCash(500, "Free");
 

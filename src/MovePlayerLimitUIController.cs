@@ -23,6 +23,7 @@ public class MovePlayerLimitUIController : MonoBehaviour {
 	{
 		// A null target or a negative playerMoveSpeed hides the gauge; Update can then never run,
 		// so playerController is never read while null.
+		this.targetController = targetController;
 		if( null == targetController || targetController.playerMoveSpeed < 0.0f ) {
 			gameObject.SetActive( false );
 			return;

@@ -314,6 +314,10 @@ public class SingleResultController : MonoBehaviour
     public void DoubleResult()
     {
         InGameManager.Instance.WatchAdForDoubleReward();
+        for (int i = 0; i < rewardViewADs.Length; i++)
+        {
+            rewardViewADs[i].SetActive(false);
+        }
     }
 
     void OnFailResult()

@@ -229,16 +229,18 @@ public static partial class InGameScene
 
     static void Tutorials(InGameManager m, GameObject ui)
     {
-        m.tutorial_basicKick = Tutorial(m, ui, "Tutorial_BasicKick", "Swipe up from the ball to kick it at a target.", "Start", "End");
-        m.tutorial_curveKick = Tutorial(m, ui, "Tutorial_CurveKick", "Bend your swipe to curve the ball.", "Start", "End");
-        m.tutorial_cornerPoint = Tutorial(m, ui, "Tutorial_CornerPoint", "Targets in the corners score more.", "Target", "CornerTargets");
-        m.tutorial_BreakRing = Tutorial(m, ui, "Tutorial_BreakRing", "Break the rings before the target.");
-        m.tutorial_kickSpeed = Tutorial(m, ui, "Tutorial_KickSpeed", "Swipe faster for a faster ball.");
+        m.tutorial_basicKick = Tutorial(m, ui, "Tutorial_BasicKick", 10.8f, "Swipe up from the ball to kick it at a target.", "Start", "End");
+        m.tutorial_curveKick = Tutorial(m, ui, "Tutorial_CurveKick", 6.0f, "Bend your swipe to curve the ball.", "Start", "End");
+        m.tutorial_cornerPoint = Tutorial(m, ui, "Tutorial_CornerPoint", 7.9f, "Targets in the corners score more.", "Target", "CornerTargets");
+        m.tutorial_BreakRing = Tutorial(m, ui, "Tutorial_BreakRing", 6.43f, "Break the rings before the target.");
+        m.tutorial_kickSpeed = Tutorial(m, ui, "Tutorial_KickSpeed", 19.5f, "Swipe faster for a faster ball.");
     }
 
-    static GameObject Tutorial(InGameManager m, GameObject ui, string name, string text, params string[] markers)
+    /// <summary>A tutorial that closes itself after delay, the time InGameManager gives it before ReadyControl.</summary>
+    static GameObject Tutorial(InGameManager m, GameObject ui, string name, float delay, string text, params string[] markers)
     {
         GameObject go = Obj(name, ui);
+        go.AddComponent<AutoDeactive>().delayTime = delay;
         foreach (string marker in markers)
             Obj(marker, go);
         Add<UIAnchor>("Anchor", go);

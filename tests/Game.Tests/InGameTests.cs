@@ -55,8 +55,8 @@ public class InGameTests
         Player.Click("SelectedStage/Play");
         Player.Wait(3f);
         Assert.True(Shown("Tutorial_BasicKick"));
-        Player.Click("Tutorial_BasicKick/Anchor/SkipButton");
-        Player.Wait(0.5f);
+        Player.Wait(11f);
+        Assert.False(Shown("Tutorial_BasicKick"));
         int gold = User.gold;
 
         KickAt(Ring(0));
@@ -73,6 +73,16 @@ public class InGameTests
         Assert.Equal(gold + 100, User.gold);
         Assert.Equal(1, User.stageStars[0]);
         Assert.Equal(1, User.currentStageIndex);
+        Assert.Empty(EngineHost.Errors);
+
+        // Stage 6: the run-up gauge belongs to its moving target and goes with it.
+        StartStage(5);
+        Assert.True(Shown("BottomLeftAnchor/MoveLimit"));
+        KickAt(Ring(0) + new Vector3(-3, 0, 0)); // where the moving target is when the ball arrives
+        Assert.False(StageController._instance.targetObjects[0].activeSelf);
+        Assert.False(Shown("BottomLeftAnchor/MoveLimit"));
+        KickAt(Wide);
+        Assert.False(Shown("BottomLeftAnchor/MoveLimit"));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -150,6 +160,7 @@ public class InGameTests
         EndWith(20);
         int gold = User.gold;
         Player.Click("RewardGroup/ViewAD");
+        Assert.False(Player.Click("RewardGroup/ViewAD"));
         Assert.Equal(gold + 100, User.gold);
         Assert.Equal("200", Text("RewardGroup/RewardCoinLabel"));
         Assert.Empty(EngineHost.Errors);
@@ -179,9 +190,9 @@ public class InGameTests
     {
         TestHost.ToLobby();
         User.equipItemIndexs[(int)PlayerPartsType.Glasses] = 10;
-        User.SetShowRewardVideoTime(System.DateTime.UtcNow);
-        Application.LoadLevel("MainLobby");
-        Player.Wait(1f);
+        Player.Click("LeftAnchor/FreeGold");
+        Player.Wait(0.1f);
+        Assert.Matches(@"^0[45]:\d\d$", Text("LeftAnchor/RewardVideoTime"));
         Assert.True(Player.Click("LeftAnchor/MiniGame"));
         Player.Wait(3f);
         int gold = User.gold;

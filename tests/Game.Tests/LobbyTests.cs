@@ -133,6 +133,11 @@ public class LobbyTests
     {
         TestHost.ToLobby();
         Player.Click("LeftAnchor/FreeGold");
+        Assert.Null(Player.Find("LeftAnchor/FreeGold"));
+        // Once the reward video's countdown has run out, the mini game gives FREE GOLD its place back.
+        Common.mainUserInfo.SetShowRewardVideoTime(DateTime.UtcNow.AddMinutes(-GameDataBase.GetInstance().timePerRewardVideo));
+        Player.Wait(0.1f);
+        Assert.Null(Player.Find("LeftAnchor/MiniGame"));
         string left = Text("FreeGold/Label");
         Assert.Matches(@"^23:59:\d\d$", left);
         Thread.Sleep(1100);
