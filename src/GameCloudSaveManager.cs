@@ -53,6 +53,8 @@ public class GameCloudSaveManager : MonoBehaviour
         {
             Common.mainUserInfo = Serializer.Deserialize<UserInfo>(saved);
             Common.mainUserInfo.SaveData();
+            if (MainLobbyManager._instance != null)
+                MainLobbyManager._instance.UpdateGoldCashMenu();
         }
         target.SendMessage(callbackName, result, SendMessageOptions.DontRequireReceiver);
     }

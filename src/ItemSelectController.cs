@@ -224,6 +224,9 @@ public class ItemSelectController : MonoBehaviour
         // clicked.
         int selectItemIndex = int.Parse(selectedButton.name);
         ItemData itemData = GameDataBase.GetInstance().GetItemDatasByPartstype(partsType)[selectItemIndex];
+        // A package-only item is sold only in its package.
+        if (itemData.isPackage)
+            return;
 
         _onBuyItemFunc(int.Parse(selectedButton.name), partsType);
     }

@@ -82,9 +82,9 @@ public class PlatformToolsManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The device UU.</returns>
 	public string GetDeviceUUID () {
-		string deviceUUID = string.Empty;
+		string deviceUUID = SystemInfo.deviceUniqueIdentifier;
 
-		return string.Empty;
+		return deviceUUID;
 	}
 
 	/// <summary>
@@ -99,8 +99,8 @@ public class PlatformToolsManager : MonoBehaviour {
 
 	public void OpenMoregame()
 	{
-		string url = string.Empty;
-
+		string url = GameDataBase.GetInstance().moreGameURL;
+		Application.OpenURL(url);
 	}
 
 	public static string GetDeviceModelName()

@@ -8,9 +8,11 @@ public class StageGroupController : MonoBehaviour
     public UITexture flagTexture;
     /// <summary>One button per stage of the group (Common.maxStageCountPerGroup).</summary>
     public StageButtonController[] stageButtons;
+    int groupIndex;
 
     public void Initialize(int groupIndex, Action<StageData> onStageSelected)
     {
+        this.groupIndex = groupIndex;
         GameDataBase data = GameDataBase.GetInstance();
         StageGroupData group = data.stageGroupDatase[groupIndex];
         if (groupNameLabel != null)
@@ -31,14 +33,16 @@ public class StageGroupController : MonoBehaviour
         Reset(onStageSelected);
     }
 
-    /// <summary>Refreshes every button from the player's progress.</summary>
+    /// <summary>Refreshes every button from the player's progress; only stages up to the current one open.</summary>
     public void Reset(Action<StageData> onStageSelected)
     {
-        foreach (StageButtonController button in stageButtons)
+        for (int i = 0; i < stageButtons.Length; i++)
         {
+            StageButtonController button = stageButtons[i];
             if (!button.gameObject.activeSelf)
                 continue;
-            button.clickedCallFunction = onStageSelected;
+            bool open = groupIndex * Common.maxStageCountPerGroup + i <= Common.mainUserInfo.currentStageIndex;
+            button.clickedCallFunction = open ? onStageSelected : null;
             button.Reset();
         }
     }

@@ -330,4 +330,18 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); EngineHost.OpenedUrls.Add(url); }
         public static void Quit() { Console.WriteLine("Application.Quit"); EngineHost.QuitRequested = true; }
     }
+
+    public static class SystemInfo
+    {
+        /// <summary>This machine's id: a SHA-1 of its machine-id file (or its name), the same on every run.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                string machine = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
+                byte[] hash = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(machine));
+                return Convert.ToHexString(hash).ToLowerInvariant();
+            }
+        }
+    }
 }

@@ -78,6 +78,8 @@ public class LobbyTests
         Assert.Null(Player.Find("Stage2/Stars/1"));
         Assert.NotNull(Player.Find("Stage6/Current"));
         Assert.Equal("FINAL", Text("Stage5/Label"));
+        Player.Click("Stage7");
+        Assert.Null(Player.Find("Stage/SelectedStage"));
         Player.Click("Stage6");
         Assert.Equal("Pro Cup", Text("SelectedStage/GroupName"));
         Assert.Equal("6", Text("SelectedStage/StageIndex"));
@@ -172,14 +174,18 @@ public class LobbyTests
         Player.Click("Setting/CloudSave");
         Confirm();
         Assert.StartsWith("Last save: " + DateTime.Now.ToString("yyyy-MM-dd "), Text("Setting/LastSaveTime"));
-        Common.mainUserInfo.gold = 1;
+        Player.Click("LeftAnchor/FreeGold");
         Player.Click("Setting/CloudLoad");
         Confirm();
         Assert.Equal(Common.initAddGoldPerUser, Common.mainUserInfo.gold);
+        Assert.Equal("3,000", Text("TopLeftAnchor/Gold"));
+        Assert.Equal("30", Text("TopLeftAnchor/Cash"));
         Assert.Null(Player.Find("UI Root (3D)/Loading"));
 
         Player.Click("Links/Store");
         Assert.Contains("market://search?q=pub:ExamplePublisher", EngineHost.OpenedUrls);
+        Player.Click("Links/MoreGames");
+        Assert.Contains("https://example.com/more", EngineHost.OpenedUrls);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -216,7 +222,7 @@ public class LobbyTests
             });
             RequestSupportReward();
         }
-        Assert.Equal("idx=&gameid=1001", body);
+        Assert.Equal("idx=" + SystemInfo.deviceUniqueIdentifier + "&gameid=1001", body);
         Assert.Equal(Common.initAddDiaPerUser + 250, Common.mainUserInfo.cash);
         Assert.Equal("You got 250 dia.", Text("Dialog(Clone)/ContextLabel"));
         Confirm();

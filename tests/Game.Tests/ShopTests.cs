@@ -54,6 +54,12 @@ public class ShopTests
         Assert.Equal("3%", Text("AbilityGraph/Accuracy/Label"));
         Assert.Null(Player.Find("AbilityGraph/Power/BackLine"));
         Confirm();
+        Player.Click("Grid/10");
+        Assert.NotNull(Player.Find("Items/Buy/PackageLabel"));
+        Player.Click("Items/Buy");
+        Confirm();
+        Assert.False(User.IsHaveItem(PlayerPartsType.Glasses, 10));
+        Assert.Equal(2500, User.gold);
 
         Player.Click("Tabs/Hair");
         Player.Click("Colors/3");
