@@ -112,6 +112,16 @@ public static class Player
                     return "swipe x1 y1 x2 y2 [seconds]\n";
                 Swipe(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), n.Length > 4 ? n[4] : 0.2f);
                 return "";
+            case "pause":
+            case "resume":
+                EngineHost.Pause(words[0] == "pause");
+                Wait(0.1f);
+                return "";
+            case "network":
+                if (arg != "on" && arg != "off")
+                    return "network on|off\n";
+                EngineHost.Reachability = arg == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                return "";
             default:
                 return "Unknown command " + words[0] + "\n";
         }

@@ -36,7 +36,7 @@ public class ObjectPoolManager : MonoBehaviour
         if (null == targetObject)
         {
             targetObject = ResourceLoad(path + "/" + fileName, fileType);
-            resourcePoolDatabase.Add(fileName, targetObject);
+            resourcePoolDatabase[fileName] = targetObject;
         }
 
         return targetObject;

@@ -37,8 +37,11 @@ public class ObjectPoolManagerTests
         Assert.Empty(EngineHost.Errors);
 
         Assert.Null(ObjectPoolManager.GetResource("Encrypt", "missing"));
+        Assert.Null(ObjectPoolManager.GetResource("Encrypt", "missing"));
+        File.WriteAllBytes(root + "/Encrypt/missing", Encoding.ASCII.GetBytes("UnityFS later"));
+        Assert.Equal("UnityFS later", ((TextAsset)ObjectPoolManager.GetResource("Encrypt", "missing")).text);
         var wrong = new DESCryptoServiceProvider { Key = Encoding.ASCII.GetBytes("WRONGKEY"), IV = des.IV };
         Assert.Null(ObjectPoolManager.DecryptFile(root + "/Bundles/cipher", wrong));
-        Assert.Equal(3, EngineHost.Errors.Count);
+        Assert.Equal(5, EngineHost.Errors.Count);
     }
 }
