@@ -21,9 +21,9 @@ public class MovePlayerLimitUIController : MonoBehaviour {
 
 	public void Initilaize(TargetController targetController, PlayerController playerController, System.Action limitCallback)
 	{
+		this.targetController = targetController;
 		// A null target or a negative playerMoveSpeed hides the gauge; Update can then never run,
 		// so playerController is never read while null.
-		this.targetController = targetController;
 		if( null == targetController || targetController.playerMoveSpeed < 0.0f ) {
 			gameObject.SetActive( false );
 			return;
@@ -32,7 +32,6 @@ public class MovePlayerLimitUIController : MonoBehaviour {
 		endPos = targetController.playerEndPosition.transform.position;
 		CallbackLimitTime = limitCallback;
 		this.playerController = playerController;
-		this.targetController = targetController;
 		ResetLimitUIController();
 	}
 
