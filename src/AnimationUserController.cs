@@ -31,10 +31,10 @@ public class AnimationUserController : MonoBehaviour
 
 	public void ChangeAnimation(string param)
 	{
-		// Expects "probability,trigger", e.g. "0.3,Dodge" fires Dodge 30% of the time; float.Parse
-		// follows the current culture.
+		// Expects "probability,trigger", e.g. "0.3,Dodge" fires Dodge 30% of the time; the
+		// probability is read with a dot on every device.
 		string[] array = param.Split(',');
-		if (Random.Range(0f, 1f) < float.Parse(array[0]))
+		if (Random.Range(0f, 1f) < float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture))
 		{
 			animator.SetTrigger(array[1]);
 		}

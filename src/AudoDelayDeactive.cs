@@ -9,6 +9,7 @@ public class AudoDelayDeactive : MonoBehaviour {
 	}
 
 	public void Reset(){
+		CancelInvoke("OnDeactive");
 		Invoke("OnDeactive", lifeTime);
 	}
 

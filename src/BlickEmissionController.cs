@@ -26,9 +26,8 @@ public class BlickEmissionController : MonoBehaviour {
 		
 		if(null != GetComponent<MeshRenderer>()) {
 			targetMaterial = GetComponent<MeshRenderer>().material;
+			BlickStart();
 		}
-		
-		BlickStart();
 	}
 
 	public void SetMaterial(Material material){

@@ -65,10 +65,11 @@ public class GetAddEventTarget : MonoBehaviour
         SoundManager.Instance.PlaySFX("BonusGetItem");
 
         GameObject breakTarget = Common.ResourceLoad("Prefabs/Objects/BonusTarget_Break") as GameObject;
-        // Spawned as a child, so the debris follows and is cleaned up with the target.
+        // Spawned as a child, so the debris follows and is cleaned up with the target, and takes
+        // the target's scale from it.
         breakTarget = Instantiate(breakTarget, transform.position, transform.rotation, transform);
         breakTarget.transform.Rotate(new Vector3(-90, 0, 0));
-        breakTarget.transform.localScale = transform.localScale;
+        breakTarget.transform.localScale = Vector3.one;
 
         for (int i = 0; i < breakTarget.transform.childCount; i++)
         {

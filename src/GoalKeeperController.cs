@@ -36,6 +36,7 @@ public class GoalKeeperController : MonoBehaviour {
     public void ResetKeeper(Vector3 lookAtPosition)
     {
         keeperAnimator.Play("Keeper_Idle");
+        keeperAnimator.speed = 1f;
         keeperModel.transform.localPosition = Vector3.zero;
         kepperMovePivot.transform.localPosition = Vector3.zero;
         isRunDefence = false;
@@ -45,7 +46,7 @@ public class GoalKeeperController : MonoBehaviour {
 
     private void OnTriggerEnterToChild(Collider collider)
     {
-        if (isRunDefence == true || !collider.name.Contains("Ball")) return;
+        if (isRunDefence == true || IsInvoking("DelayRun") || !collider.name.Contains("Ball")) return;
 
         deffencePoint = (transform.position + new Vector3(Random.RandomRange(-defenceLevel, defenceLevel), Random.RandomRange(-defenceLevel, defenceLevel), 0f));
 

@@ -17,8 +17,8 @@ public class MoveTargetController : TargetController {
 
 	protected override void AwakeImpl() 
 	{
-		// A null start or a negative moveTime leaves the target unmoved and hides the line.
-		if( null == startPos || moveTime < 0.0f ) {
+		// A null start or a moveTime of zero or less leaves the target unmoved and hides the line.
+		if( null == startPos || moveTime <= 0.0f ) {
 			if( null != moveLineObject ) {
 				moveLineObject.gameObject.SetActive( false );
 			}
@@ -30,7 +30,7 @@ public class MoveTargetController : TargetController {
 
 	void Update () {
 
-		if( null == startPos || moveTime < 0.0f || !targetResourceObject.activeInHierarchy ) {
+		if( null == startPos || moveTime <= 0.0f || !targetResourceObject.activeInHierarchy ) {
 			if( null != moveLineObject ) {
 				moveLineObject.gameObject.SetActive( false );
 			}
@@ -59,13 +59,13 @@ public class MoveTargetController : TargetController {
         currentTime += Time.deltaTime;
         
         // Exact equality works because the clamped Lerp lands on the end position; the comparison
-        // uses world positions while the Lerp used local ones.
-        if (targetResourceObject.transform.position == endPos.position && isEndDir)
+        // uses local positions, as the Lerp does.
+        if (targetResourceObject.transform.localPosition == endPos.localPosition && isEndDir)
         {
             isEndDir = false;
             currentTime = 0;
         }
-        else if (targetResourceObject.transform.position == startPos.position && !isEndDir)
+        else if (targetResourceObject.transform.localPosition == startPos.localPosition && !isEndDir)
         {
            isEndDir = true;
             currentTime = 0;
@@ -91,8 +91,12 @@ public class MoveTargetController : TargetController {
 		// -1 marks a target that does not move, so its markers and line are hidden in the editor.
 		if( moveTime == -1.0f && null != startPos ) {
 			startPos.gameObject.SetActive( false );
-			endPos.gameObject.SetActive( false );
-			moveLineObject.gameObject.SetActive( false );
+			if( null != endPos ) {
+				endPos.gameObject.SetActive( false );
+			}
+			if( null != moveLineObject ) {
+				moveLineObject.gameObject.SetActive( false );
+			}
 		}
 	}
 
@@ -103,12 +107,14 @@ public class MoveTargetController : TargetController {
 			return;
 		}
 
-		moveLineObject.gameObject.SetActive( moveTime >= 0.0f );
+		if( null != moveLineObject ) {
+			moveLineObject.gameObject.SetActive( moveTime >= 0.0f );
+			moveLineObject.SetPosition( 0, startPos.localPosition );
+			moveLineObject.SetPosition( 1, endPos.localPosition );
+		}
 		startPos.gameObject.SetActive( moveTime >= 0.0f );
 		endPos.gameObject.SetActive( moveTime >= 0.0f );
 
-		moveLineObject.SetPosition( 0, startPos.localPosition );
-		moveLineObject.SetPosition( 1, endPos.localPosition );
 		Vector3 startPosition = startPos.localPosition;
 		Vector3 endPosition = endPos.localPosition;
 		Vector3 middlePosition = (startPosition + endPosition) / 2.0f;

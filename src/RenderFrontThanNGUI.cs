@@ -12,7 +12,8 @@ public class RenderFrontThanNGUI : MonoBehaviour
 		Transform trans = transform;
 		for( int i = 0 ; i < trans.childCount ; ++i )
 		{
-			trans.GetChild(i).gameObject.GetComponent<Renderer>().material.renderQueue = rQueue;
+			Renderer childRenderer = trans.GetChild(i).gameObject.GetComponent<Renderer>();
+			if( null != childRenderer ) childRenderer.material.renderQueue = rQueue;
 		}
 	}
 }

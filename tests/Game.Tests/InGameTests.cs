@@ -226,4 +226,30 @@ public class InGameTests
         Assert.Equal(1, Prefs.GetInt(PrefsKeys.ReviewPopupShowCount));
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void AMovingTargetTurnsBackAtItsEndMarkerUnderAnotherParent()
+    {
+        TestHost.Fresh();
+        var target = new GameObject("Target");
+        target.SetActive(false);
+        target.transform.position = new Vector3(0, 0, 40);
+        var resource = new GameObject("Resource");
+        resource.transform.SetParent(target.transform, false);
+        var path = new GameObject("Path");
+        var start = new GameObject("Start");
+        start.transform.SetParent(path.transform, false);
+        var end = new GameObject("End");
+        end.transform.SetParent(path.transform, false);
+        end.transform.localPosition = new Vector3(2, 0, 0);
+        var mover = target.AddComponent<MoveTargetController>();
+        mover.targetResourceObject = resource;
+        mover.startPos = start.transform;
+        mover.endPos = end.transform;
+        mover.moveTime = 1f;
+        target.SetActive(true);
+        EngineHost.Run(1.5f);
+        Assert.InRange(resource.transform.localPosition.x, 0.5f, 1.5f);
+        Assert.Empty(EngineHost.Errors);
+    }
 }

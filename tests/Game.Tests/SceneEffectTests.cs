@@ -105,6 +105,9 @@ public class SceneEffectTests
             back |= lit && glow.GetColor("_TintColor") == NGUIMath.HexToColor(0x80808080);
         }
         Assert.True(back);
+        var later = new GameObject("Later").AddComponent<BlickEmissionController>();
+        later.SetMaterial(glow);
+        Assert.False(later.isBlick);
 
         var post = new GameObject("Post");
         post.AddComponent<BoxCollider>();
