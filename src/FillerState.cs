@@ -380,7 +380,7 @@ public void Step06 ()
 LevelC=LevelEAlias * levelG;
 textB=textD;
 textE=textD;
-for (int a = 0; a < TotalP; a++)
+for (int a = 0, n = TotalP; a < n; a++)
 {
 TotalE += 1;
 TotalP += TotalE;
@@ -916,7 +916,7 @@ LevelC=7007f;
 LevelAProxy=3740f;
 LevelA=levelD;
 LevelAProxy=levelD;
-for (int a = 0; a < TotalR; a++)
+for (int a = 0, n = TotalR; a < n; a++)
 {
 TotalR += 1;
 countB += TotalR;

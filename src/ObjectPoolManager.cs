@@ -31,12 +31,12 @@ public class ObjectPoolManager : MonoBehaviour
     public static UnityEngine.Object GetResource(string path, string fileName, FileType fileType = FileType.prefab)        // 자주 할당되는 에셋들 캐싱
     {
         UnityEngine.Object targetObject = null;
-        resourcePoolDatabase.TryGetValue(fileName, out targetObject);
+        resourcePoolDatabase.TryGetValue(path + "/" + fileName, out targetObject);
 
         if (null == targetObject)
         {
             targetObject = ResourceLoad(path + "/" + fileName, fileType);
-            resourcePoolDatabase[fileName] = targetObject;
+            resourcePoolDatabase[path + "/" + fileName] = targetObject;
         }
 
         return targetObject;
@@ -113,13 +113,13 @@ public class ObjectPoolManager : MonoBehaviour
             return;
         }
 
-        FileStream targetFile = File.Open(targetFilePath, FileMode.Open); //타겟 파일 
-        BinaryReader br = new BinaryReader(targetFile);
+        using FileStream targetFile = File.Open(targetFilePath, FileMode.Open); //타겟 파일 
+        using BinaryReader br = new BinaryReader(targetFile);
 
-        FileStream cryptoFile = File.Open(cryptoFilePath, FileMode.Create, FileAccess.Write); //결과(암호화)파일 
+        using FileStream cryptoFile = File.Open(cryptoFilePath, FileMode.Create, FileAccess.Write); //결과(암호화)파일 
 
-        CryptoStream cs = new CryptoStream(cryptoFile, key.CreateEncryptor(), CryptoStreamMode.Write); //타겟을 암호화할 Stream 
-        BinaryWriter bw = new BinaryWriter(cs);
+        using CryptoStream cs = new CryptoStream(cryptoFile, key.CreateEncryptor(), CryptoStreamMode.Write); //타겟을 암호화할 Stream 
+        using BinaryWriter bw = new BinaryWriter(cs);
         bw.Write(br.ReadBytes((int)targetFile.Length));
 
         bw.Close();

@@ -260,6 +260,8 @@ public class SoundManager : MonoBehaviour {
 			
 			yield return null;
 		}
+
+		fadeTime = 0;
 	}
 	
 	public IEnumerator FadeInMasterVolume( float fadeInTime )
@@ -280,7 +282,7 @@ public class SoundManager : MonoBehaviour {
 			yield return null;
 		}
 		
-		// Resetting here lets the next fade start from zero.
+		// Resetting here, as after the fade-out, lets the next fade start from zero.
 		fadeTime = 0;
 	}
 

@@ -301,9 +301,9 @@ public class UserInfo
         else
         {
             Common.mainUserInfo = Serializer.Deserialize<UserInfo>(userInfoDataString);
-            if (userSuppotUUID == string.Empty)
+            if (Common.mainUserInfo.userSuppotUUID == string.Empty)
             {
-                userSuppotUUID = PlatformToolsManager.Instance.GetDeviceUUID();
+                Common.mainUserInfo.userSuppotUUID = PlatformToolsManager.Instance.GetDeviceUUID();
             }
         }
         Debug.Log("Load complete. (userinfo)");
@@ -334,9 +334,9 @@ public class UserInfo
 
     public DateTime GetSaveDateTime()
     {
-        // Non-positive values, including the default 0, read back as DateTime.MinValue, meaning
-        // the time was never set.
-        if (Common.mainUserInfo.saveDate <= 0)
+        // The default 0 reads back as DateTime.MinValue, meaning the time was never set. A local
+        // time's binary form is negative and reads back as that time.
+        if (Common.mainUserInfo.saveDate == 0)
         {
             return DateTime.MinValue;
         }
@@ -601,9 +601,8 @@ public class UserInfo
 
     public DateTime GetShowRewardVideoTime()
     {
-        // A non-positive value, including the default 0, means no reward video has been recorded
-        // and reads as MinValue.
-        if (Common.mainUserInfo.showRewardVideoTime <= 0)
+        // The default 0 means no reward video has been recorded and reads as MinValue.
+        if (Common.mainUserInfo.showRewardVideoTime == 0)
         {
             return DateTime.MinValue;
         }

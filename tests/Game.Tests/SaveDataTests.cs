@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,9 @@ public class SaveDataTests
         Common.mainUserInfo.LoadData();
         Assert.Equal(Common.initAddGoldPerUser, Common.mainUserInfo.gold);
         Common.mainUserInfo.gold = 1234;
+        DateTime local = DateTime.Now;
+        Common.mainUserInfo.SetSaveDateTime(local);
+        Common.mainUserInfo.SetShowRewardVideoTime(local);
         Common.mainUserInfo.SaveData();
 
         EngineHost.ReloadPlayerPrefs();
@@ -22,6 +26,8 @@ public class SaveDataTests
         Common.mainUserInfo.LoadData();
 
         Assert.Equal(1234, Common.mainUserInfo.gold);
+        Assert.Equal(local, Common.mainUserInfo.GetSaveDateTime());
+        Assert.Equal(local, Common.mainUserInfo.GetShowRewardVideoTime());
         Assert.False(Prefs.GetBoolean(PrefsKeys.SettingBGM, true));
         Assert.Empty(EngineHost.Errors);
     }

@@ -133,6 +133,23 @@ public class SceneEffectTests
     }
 
     [Fact]
+    public void TheMasterVolumeFadesOutAndThenBackInFromSilence()
+    {
+        TestHost.Fresh();
+        SoundManager sound = SoundManager.Instance;
+        AudioSource bgm = sound.GetComponent<AudioSource>();
+        sound.StartCoroutine(sound.FadeOutMasterVolume(1f));
+        EngineHost.Run(1.5f);
+        Assert.Equal(0f, bgm.volume);
+        sound.StartCoroutine(sound.FadeInMasterVolume(1f));
+        EngineHost.Frame(0.1f);
+        Assert.InRange(bgm.volume, 0f, sound.bgmVolumeScale / 2);
+        EngineHost.Run(1.5f);
+        Assert.Equal(sound.bgmVolumeScale, bgm.volume);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void CamerasShakeFollowAndFrameAndTweensMove()
     {
         TestHost.Fresh();

@@ -14,6 +14,12 @@ public class StateRoutineTests
         Assert.Equal(6, filler.TotalX);
         Assert.Equal(16852, filler.TotalD);
         Assert.Throws<DivideByZeroException>(() => new FillerState().Step03());
+        var grows = new FillerState { TotalP = 2, TotalR = 2 };
+        grows.Step06();
+        Assert.Equal(2, grows.TotalE);
+        Assert.Equal(5, grows.TotalP);
+        grows.Step29();
+        Assert.Equal(4, grows.TotalR);
 
         var buffer = new StateBuffer { Steps = 3, Template = "{0}", caption = "c" };
         buffer.Accumulate();
