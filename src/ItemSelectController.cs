@@ -139,7 +139,7 @@ public class ItemSelectController : MonoBehaviour
                 buyButton.transform.Find("CountLabel").gameObject.GetComponent<UILabel>().text = (itemData.dia == 0 ? itemData.gold : itemData.dia).ToString("#,##0");
 
                 buyButton.transform.Find("CountLabel/Dia").gameObject.SetActive(itemData.dia != 0);
-                buyButton.transform.Find("CountLabel/Coin").gameObject.SetActive(itemData.gold != 0);
+                buyButton.transform.Find("CountLabel/Coin").gameObject.SetActive(itemData.dia == 0 && itemData.gold != 0);
             }
             else
             {

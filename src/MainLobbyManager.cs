@@ -4,6 +4,7 @@ using SA.Common.Pattern;
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using UnityEngine;
 
 public class MainLobbyManager : MonoBehaviour
@@ -177,9 +178,9 @@ public class MainLobbyManager : MonoBehaviour
 
 
         // The cooldown stores the next allowed watch time, not the last watch time. With no saved
-        // value it defaults to now, so the first check is true almost at once. It is parsed with
-        // the current culture, so it must be read back with the same culture it was written with.
-        nextWatchDateTime = DateTime.Parse(PlayerPrefs.GetString(CollingDownTag, DateTime.Now.ToString()));
+        // value it defaults to now, so the first check is true almost at once. It is written and
+        // read with the invariant culture, so a change of device language cannot break it.
+        nextWatchDateTime = DateTime.Parse(PlayerPrefs.GetString(CollingDownTag, DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 
         // This converts CollingDownTime into seconds according to _timeType. For example, 24 with
         // Type_Hour gives 24*60*60 = 86400. With Type_Day, values above 24855 overflow int.
@@ -885,6 +886,7 @@ public class MainLobbyManager : MonoBehaviour
 
     private void OnConfirmApplicationQuit()
     {
+        PlayerPrefs.Save();
         ProcessThreadCollection currentThreads = Process.GetCurrentProcess().Threads;
 
         foreach (ProcessThread thread in currentThreads)
@@ -924,7 +926,7 @@ public class MainLobbyManager : MonoBehaviour
         // This is local time, unlike the reward video timer, which uses UTC. Changing the device
         // clock moves this cooldown.
         nextWatchDateTime = DateTime.Now.AddSeconds(CDSecends);
-        PlayerPrefs.SetString(CollingDownTag, nextWatchDateTime.ToString());
+        PlayerPrefs.SetString(CollingDownTag, nextWatchDateTime.ToString(CultureInfo.InvariantCulture));
     }
 
     public bool IsCoolingDownOver()

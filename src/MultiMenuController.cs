@@ -517,8 +517,6 @@ public class MultiMenuController : MonoBehaviour
             Common.rivalUserInfo = new UserInfo();
         }
 
-        Common.rivalUserInfo = new UserInfo();
-
         Common.rivalUserInfo.equipItemIndexs[9] = playerInfoPacket.ball;
         Common.rivalUserInfo.equipItemIndexs[3] = playerInfoPacket.hair;
         Common.rivalUserInfo.equipItemIndexs[1] = playerInfoPacket.glasses;

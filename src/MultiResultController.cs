@@ -44,11 +44,11 @@ public class MultiResultController : MonoBehaviour
 
         gameObject.SetActive(true);
 
-        // The result is counted for every match. Win counters and rewards below apply only when
-        // the main player won.
-        Common.mainUserInfo.MultiPlayResultCount(winnerPlayerCont.isMainPlayer);
+        // The result is counted for every match, a draw as no win. Win counters below apply only
+        // when the main player won.
+        Common.mainUserInfo.MultiPlayResultCount(winnerPlayerCont.isMainPlayer && !isDraw);
 
-        if (winnerPlayerCont.isMainPlayer == true)
+        if (winnerPlayerCont.isMainPlayer == true && !isDraw)
         {
             if (Common.gamePlayMode == GamePlayMode.Multi_0)
             {

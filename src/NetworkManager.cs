@@ -138,6 +138,7 @@ public class NetworkManager : MonoBehaviour
 
 	public void ConnectRoom(GamePlayMode gamePlayMode)
 	{
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
         UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 
         int variant = (int)Common.gamePlayMode > 2 ? 6 : (int)Common.gamePlayMode; 

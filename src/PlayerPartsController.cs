@@ -66,6 +66,7 @@ public class PlayerPartsController : MonoBehaviour
 			if (null != playerHairObject)
 			{
 				beforeColor = partsMaterials[(int)PlayerPartsType.HairColor].color;
+				Destroy(partsMaterials[(int)PlayerPartsType.HairColor]);
 				Destroy(playerHairObject);
 			}
 

@@ -145,6 +145,8 @@ public class VersusTests
         Assert.Equal("DRAW", Text("MultiResult/TitleLabel"));
         Assert.Equal("500", Text("MultiResult/CoinLabel"));
         Assert.Equal(3000, User.gold);
+        Assert.Equal(0, User.winCount);
+        Assert.Equal(0, User.multiEasyWinCount);
         Assert.Empty(EngineHost.Errors);
     }
 
