@@ -83,9 +83,9 @@ public class AdMobMediationManager : MonoBehaviour
 				// instance is replaced as well.
 				if (!_instance)
 				{
-					GameObject gameObject = new GameObject("AdMobMediationManager");
-					_instance = (gameObject.AddComponent(typeof(AdMobMediationManager)) as AdMobMediationManager);
-					UnityEngine.Object.DontDestroyOnLoad(gameObject);
+					GameObject container = new GameObject("AdMobMediationManager");
+					_instance = (container.AddComponent(typeof(AdMobMediationManager)) as AdMobMediationManager);
+					UnityEngine.Object.DontDestroyOnLoad(container);
 				}
 			}
 			return _instance;

@@ -14,7 +14,7 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 		_image = GetComponent<Image>();
 		// Throws if the Image has no sprite, before any readability check runs.
 		Texture2D texture = _image.sprite.texture;
-		bool flag = false;
+		bool isUnreadable = false;
 		if (texture != null)
 		{
 			try
@@ -25,16 +25,15 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 			}
 			catch (UnityException ex)
 			{
-				UnityException ex2 = ex;
-				UnityEngine.Debug.LogError(ex2.Message);
-				flag = true;
+				UnityEngine.Debug.LogError(ex.Message);
+				isUnreadable = true;
 			}
 		}
 		else
 		{
-			flag = true;
+			isUnreadable = true;
 		}
-		if (flag)
+		if (isUnreadable)
 		{
 			UnityEngine.Debug.LogError("This script need an Image with a readbale Texture2D to work.");
 		}
@@ -46,14 +45,14 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 		Vector2 pivot = _image.rectTransform.pivot;
 		// Turns the local point into 0..1 of the rect; with a 0.5 pivot, x = -50 on a width of 200
 		// gives 0.25.
-		Vector2 vector = new Vector2(pivot.x + localPoint.x / _image.rectTransform.rect.width, pivot.y + localPoint.y / _image.rectTransform.rect.height);
+		Vector2 normalizedPoint = new Vector2(pivot.x + localPoint.x / _image.rectTransform.rect.width, pivot.y + localPoint.y / _image.rectTransform.rect.height);
 		Rect rect = _image.sprite.rect;
 		// Maps that fraction into the sprite's region of the atlas, then divides by texture size
 		// to get UVs.
-		Vector2 vector2 = new Vector2(rect.x + vector.x * _image.sprite.rect.width, _image.sprite.rect.y + vector.y * _image.sprite.rect.height);
-		vector2.x /= _image.sprite.texture.width;
-		vector2.y /= _image.sprite.texture.height;
+		Vector2 uv = new Vector2(rect.x + normalizedPoint.x * _image.sprite.rect.width, _image.sprite.rect.y + normalizedPoint.y * _image.sprite.rect.height);
+		uv.x /= _image.sprite.texture.width;
+		uv.y /= _image.sprite.texture.height;
 		// Alpha at or below 0.1 counts as a miss.
-		return _image.sprite.texture.GetPixelBilinear(vector2.x, vector2.y).a > 0.1f;
+		return _image.sprite.texture.GetPixelBilinear(uv.x, uv.y).a > 0.1f;
 	}
 }

@@ -20,7 +20,7 @@ public class AnimatedTextureUVs : MonoBehaviour
 	private void Start()
 	{
 		// Each frame's UV size; a 4 by 2 grid gives 0.25 by 0.5. Zero tiles yield infinity.
-		_size = new Vector2(1f / (float)_uvTieX, 1f / (float)_uvTieY);
+		_size = new Vector2(1f / _uvTieX, 1f / _uvTieY);
 		if (null == _material)
 		{
 			if ((bool)GetComponent<UITexture>())
@@ -42,16 +42,16 @@ public class AnimatedTextureUVs : MonoBehaviour
 	{
 		// Frame from elapsed level time, wrapped to the cell count; at 10 fps, 2.35 s is frame 23,
 		// so frame 7 on a 4 by 2 grid.
-		int num = (int)(Time.timeSinceLevelLoad * (float)_fps) % (_uvTieX * _uvTieY);
-		if (num != _lastIndex)
+		int frameIndex = (int)(Time.timeSinceLevelLoad * _fps) % (_uvTieX * _uvTieY);
+		if (frameIndex != _lastIndex)
 		{
-			int num2 = num % _uvTieX;
-			int num3 = num / _uvTieX;
+			int column = frameIndex % _uvTieX;
+			int row = frameIndex / _uvTieX;
 			// Row 0 sits at the top because UV y grows upward.
-			Vector2 value = new Vector2((float)num2 * _size.x, 1f - _size.y - (float)num3 * _size.y);
-			_material.SetTextureOffset("_MainTex", value);
+			Vector2 offset = new Vector2(column * _size.x, 1f - _size.y - row * _size.y);
+			_material.SetTextureOffset("_MainTex", offset);
 			_material.SetTextureScale("_MainTex", _size);
-			_lastIndex = num;
+			_lastIndex = frameIndex;
 		}
 	}
 }

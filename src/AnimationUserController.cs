@@ -33,10 +33,10 @@ public class AnimationUserController : MonoBehaviour
 	{
 		// Expects "probability,trigger", e.g. "0.3,Dodge" fires Dodge 30% of the time; the
 		// probability is read with a dot on every device.
-		string[] array = param.Split(',');
-		if (Random.Range(0f, 1f) < float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture))
+		string[] parts = param.Split(',');
+		if (Random.Range(0f, 1f) < float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture))
 		{
-			animator.SetTrigger(array[1]);
+			animator.SetTrigger(parts[1]);
 		}
 	}
 

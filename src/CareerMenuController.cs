@@ -48,7 +48,7 @@ public class CareerMenuController : MonoBehaviour
 
         moveOffset = (currentStageIndex / Common.maxStageCountPerGroup) * 570.0f;
 
-        Vector3 pos = (Vector3)scrollView.panel.clipOffset;
+        Vector3 pos = scrollView.panel.clipOffset;
         pos.y -= moveOffset;
         scrollView.panel.clipOffset = pos;
 

@@ -50,9 +50,8 @@ public class DailyMissionController : MonoBehaviour
 
     private void UpdateRemainTime()
     {
-        DateTime dateTime = checkDateTime;
         // Local wall-clock time, so changing the device clock moves the countdown.
-        TimeSpan timeSpan = dateTime - System.DateTime.Now;
+        TimeSpan timeSpan = checkDateTime - System.DateTime.Now;
         // At or after midnight, stop counting down and rebuild the buttons so today's claim
         // appears.
         if (timeSpan.TotalSeconds <= 0)
@@ -82,10 +81,10 @@ public class DailyMissionController : MonoBehaviour
     {
         // Whole calendar days since the last claim, ignoring time of day: claimed 23:50 yesterday
         // and checked 00:10 today gives 1.
-        int num = (DateTime.Now.Date - Common.mainUserInfo.dailyRewardItemDate.Date).Days;
+        int daysSinceClaim = (DateTime.Now.Date - Common.mainUserInfo.dailyRewardItemDate.Date).Days;
         // Resets only after a full streak; a missed day does not reset a partial streak, which
         // continues where it stopped.
-        if (num > 0 && Common.mainUserInfo.dailyRewardItemContCount == DailyMissionController.totalDailyCount)
+        if (daysSinceClaim > 0 && Common.mainUserInfo.dailyRewardItemContCount == DailyMissionController.totalDailyCount)
         {
             Common.mainUserInfo.dailyRewardItemContCount = 0;
         }
@@ -111,7 +110,7 @@ public class DailyMissionController : MonoBehaviour
             // last claim.
             if (i == Common.mainUserInfo.dailyRewardItemContCount)
             {
-                if (num <= 0)
+                if (daysSinceClaim <= 0)
                 {
                     this.dailyButtonContainers[i].transform.Find("GetButton").gameObject.SetActive(false);
                     this.dailyButtonContainers[i].transform.Find("Cleard").gameObject.SetActive(false);
@@ -143,16 +142,16 @@ public class DailyMissionController : MonoBehaviour
         SoundManager.Instance.PlaySFX("sys_button", 0f, false, 0f);
         Common.mainUserInfo.dailyRewardItemDate = DateTime.Now;
         Common.mainUserInfo.dailyRewardItemContCount++;
-        string empty = string.Empty;
+        string currencyName = string.Empty;
         if (this.nowRecvItem == RewardType.Gold)
         {
             Common.mainUserInfo.SetUserGold(this.nowRecvItemValue, "DailyReward_Coin");
-            empty = StringDatabase.GetString("UI_Gold");
+            currencyName = StringDatabase.GetString("UI_Gold");
         }
         else if (this.nowRecvItem == RewardType.Dia)
         {
             Common.mainUserInfo.SetUserCash(this.nowRecvItemValue, "DailyReward_Coin");
-            empty = StringDatabase.GetString("UI_Cash");
+            currencyName = StringDatabase.GetString("UI_Cash");
         }
         MainLobbyManager._instance.UpdateGoldCashMenu();
         // Restarts the countdown from the new claim time, then redraws with the claimed slot
@@ -161,7 +160,7 @@ public class DailyMissionController : MonoBehaviour
         this.Open();
         // Reads nowRecvItemValue after Open, which does not overwrite it here because no claimable
         // slot remains today.
-        DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), string.Format(LocalizationText.GetLocalizeTextByKey("UI_DailyRewardDesc"), empty, this.nowRecvItemValue), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
+        DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), string.Format(LocalizationText.GetLocalizeTextByKey("UI_DailyRewardDesc"), currencyName, this.nowRecvItemValue), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
     }
 
     /// <summary>
@@ -171,15 +170,15 @@ public class DailyMissionController : MonoBehaviour
     private void CheckDateTime()
     {
         this.isCheckRemainTime = false;
-        int num = (DateTime.Now.Date - Common.mainUserInfo.dailyRewardItemDate.Date).Days;
-        if (0 >= num)
+        int daysSinceClaim = (DateTime.Now.Date - Common.mainUserInfo.dailyRewardItemDate.Date).Days;
+        if (0 >= daysSinceClaim)
         {
             // Example: claimed 14:30:15 gives 14:30:15 the next day; the three subtractions below
             // bring it to 00:00:00 of that day.
             this.checkDateTime = Common.mainUserInfo.dailyRewardItemDate.AddDays(1.0);
-            this.checkDateTime = this.checkDateTime.AddHours((double)(this.checkDateTime.Hour * -1));
-            this.checkDateTime = this.checkDateTime.AddMinutes((double)(this.checkDateTime.Minute * -1));
-            this.checkDateTime = this.checkDateTime.AddSeconds((double)(this.checkDateTime.Second * -1));
+            this.checkDateTime = this.checkDateTime.AddHours(this.checkDateTime.Hour * -1);
+            this.checkDateTime = this.checkDateTime.AddMinutes(this.checkDateTime.Minute * -1);
+            this.checkDateTime = this.checkDateTime.AddSeconds(this.checkDateTime.Second * -1);
             this.isCheckRemainTime = true;
         }
         else

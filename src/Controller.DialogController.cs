@@ -38,15 +38,15 @@ public class DialogController : MonoBehaviour
 
     public static void CreateDialog(string title, string context, DialogController.DialogType dialogType, Action confirmCallback = null, Action cancelCallback = null, bool isExitGame = false, string buttonText = "", bool isFromIntro = false)
     {
-        GameObject gameObject = Common.ResourceLoad("Prefabs/UI/Dialog", FileType.prefab, true) as GameObject;
+        GameObject dialogObject = Common.ResourceLoad("Prefabs/UI/Dialog", FileType.prefab, true) as GameObject;
         GameObject root = GameObject.Find("UI Root (3D)");
         // Sets the field on the loaded prefab before instantiating so the copy inherits it;
         // OpenDialog does not set dialogType on the copy itself.
-        gameObject.GetComponent<DialogController>().dialogType = dialogType;
+        dialogObject.GetComponent<DialogController>().dialogType = dialogType;
         // Parented under the 3D UI root found by name; creating a dialog fails if no object has
         // that exact name.
-        gameObject = UnityEngine.Object.Instantiate<GameObject>(gameObject, root.transform);
-        gameObject.GetComponent<DialogController>().OpenDialog(title, context, dialogType, confirmCallback, cancelCallback, isExitGame, buttonText, isFromIntro);
+        dialogObject = UnityEngine.Object.Instantiate<GameObject>(dialogObject, root.transform);
+        dialogObject.GetComponent<DialogController>().OpenDialog(title, context, dialogType, confirmCallback, cancelCallback, isExitGame, buttonText, isFromIntro);
     }
 
     public void OpenDialog(string title, string context, DialogController.DialogType dialogType, Action confirmCallback = null, Action cancelCallback = null, bool isExitGame = false, string buttonText = "", bool isFromIntro = false)

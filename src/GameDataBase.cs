@@ -253,7 +253,7 @@ public class GameDataBase{
             JsonData jddata = asdata[i];
             aitem.index = (int)jddata["index"];
             // "type" must hold the name of a ChargeType member.
-            aitem.type = (ShopData.ChargeType)EnumUtil<ShopData.ChargeType>.Parse( (string)jddata["type"] );
+            aitem.type = EnumUtil<ShopData.ChargeType>.Parse( (string)jddata["type"] );
             aitem.value = (int)jddata["value"];
             aitem.bonus = (int)jddata["bonus"];
             aitem.price = (int)jddata["price"];
@@ -297,7 +297,7 @@ public class GameDataBase{
         {
             DailyRewardItemData aitem = new DailyRewardItemData();
             JsonData jddata = adrimdata[i];
-            aitem.itemType = (RewardType)EnumUtil<RewardType>.Parse((string)jddata["itemType"]);
+            aitem.itemType = EnumUtil<RewardType>.Parse((string)jddata["itemType"]);
             aitem.value = (int)jddata["value"];
             // The key is the position in the array, not an index field, so entries are read back
             // in file order from 0.
@@ -312,7 +312,7 @@ public class GameDataBase{
             JsonData _jddata = jdadata[i];
             data.index = (int)_jddata["index"];
             data.name = (string)_jddata["name"];
-            data.type = (SocialAchievementType)EnumUtil<SocialAchievementType>.Parse((string)_jddata["type"]);
+            data.type = EnumUtil<SocialAchievementType>.Parse((string)_jddata["type"]);
             data.socialId = (string)_jddata["socialId"];
             data.iosCode = (string)_jddata["iosCode"];
             data.aosCode = (string)_jddata["aosCode"];
