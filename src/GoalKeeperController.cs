@@ -159,8 +159,7 @@ public class GoalKeeperController : MonoBehaviour {
         // Height rises over the first 40% of the dive and falls over the next 40%. Example: 1.3 s
         // gives a rise until 0.52 s and a fall until 1.04 s, after which y returns to the root
         // height.
-        float up = 0.4f;
-        float upTime = up * moveTotalTime;
+        float upTime = 0.4f * moveTotalTime;
 
         if (currentTime <= upTime)
         {

@@ -1162,8 +1162,8 @@ public class InGameManager : MonoBehaviour
         loadingUI.SetActive(false);
 
         if (isRewardAdsSuccess) {
-            string titleKey = LocalizationText.GetLocalizeTextByKey("UI_AdRewardSuccessTitle");
-            DialogController.CreateDialog(titleKey, LocalizationText.GetLocalizeTextByKey("UI_AdRewardSuccessDesc"), DialogController.DialogType.CONFIRM, RewardAdsEndBGMCheck);
+            string title = LocalizationText.GetLocalizeTextByKey("UI_AdRewardSuccessTitle");
+            DialogController.CreateDialog(title, LocalizationText.GetLocalizeTextByKey("UI_AdRewardSuccessDesc"), DialogController.DialogType.CONFIRM, RewardAdsEndBGMCheck);
         } else {
             DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_VideoAdFailTitle"), string.Format(LocalizationText.GetLocalizeTextByKey("UI_VideoAdFailDesc"), rewardVideoPrice.FormatComma()) + "\n\n" + rewardAdsMsg, DialogController.DialogType.CONFIRM, RewardAdsEndBGMCheck);
         }
@@ -1238,19 +1238,19 @@ public class InGameManager : MonoBehaviour
 		stadiumBannerController.OnGoalBanner();
 	}
 
-	private void OnApplicationPause(bool flag) {
+	private void OnApplicationPause(bool pause) {
 		DialogController dialog = GameObject.FindObjectOfType<DialogController>();
 
 		// Being sent to the background does nothing while paused, while a dialog is open, or once
 		// a result screen is showing. Otherwise a versus match is forfeited and a single-player
 		// game pauses.
-		if ( flag ) {
+		if ( pause ) {
 			if ( pauseGameGroup.activeInHierarchy || dialog != null ) {
 				return;
 			}
 		}
 
-		if ( flag ) {
+		if ( pause ) {
 			if ( singleResultController.winResultObject.activeInHierarchy ||
 				 singleResultController.loseResultObject.activeInHierarchy ||
 				 singleResultController.minigameResult.activeInHierarchy ||
@@ -1260,7 +1260,7 @@ public class InGameManager : MonoBehaviour
 			}
 		}
 
-		if (flag && Common.gamePlayMode >= GamePlayMode.Multi_0 && Common.gamePlayMode <= GamePlayMode.Multi_4 ) {
+		if (pause && Common.gamePlayMode >= GamePlayMode.Multi_0 && Common.gamePlayMode <= GamePlayMode.Multi_4 ) {
 			playerController.currentScore = 0;
 
 			if ( rivalPlayerController.currentScore <= 0 ) {
@@ -1271,7 +1271,7 @@ public class InGameManager : MonoBehaviour
 			timmerController.currentRemainTime = 0f;
 			DialogController.CreateDialog( StringDatabase.GetString( "UI_DialogTitleMessage" ), StringDatabase.GetString( "SYSTEM_MSG_BattleRoomOut" ), DialogController.DialogType.CONFIRM );
 		
-		} else if (flag) {
+		} else if (pause) {
 			if ( Common.gamePlayMode == GamePlayMode.Career || Common.gamePlayMode == GamePlayMode.Single_Mini ) {
 				OnPauseButton();
 			}

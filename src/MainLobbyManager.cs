@@ -344,12 +344,12 @@ public class MainLobbyManager : MonoBehaviour
 
     private void UpdateRewardAdsTime()
     {
-        DateTime remainTime;
+        DateTime nextRewardVideoTime;
         DateTime showRewardVideoTime = Common.mainUserInfo.GetShowRewardVideoTime();
         // The reward video time is stored in UTC, so it has to be compared with UtcNow and not
         // local time. timePerRewardVideo is in minutes.
-        remainTime = showRewardVideoTime.AddMinutes(GameDataBase.GetInstance().timePerRewardVideo);
-        TimeSpan timeSpan = remainTime - DateTime.UtcNow;
+        nextRewardVideoTime = showRewardVideoTime.AddMinutes(GameDataBase.GetInstance().timePerRewardVideo);
+        TimeSpan timeSpan = nextRewardVideoTime - DateTime.UtcNow;
 
         // Only the Minutes and Seconds parts are checked. A remaining time of 1h00m00s would count
         // as ready, and the label never shows hours.
