@@ -341,7 +341,7 @@ public class MultiMenuController : MonoBehaviour
         // two enum values above the start, so "Multi_" + tier lands on tier 0, 1, 2 and so on. For
         // example, Multi_1 gives index 1 + 100000 = 100001, which keeps it clear of normal stage
         // indexes.
-        Common.currentStageData.index = (int)Common.gamePlayMode - 2 + 100000;
+        Common.currentStageData.index = (int)Common.gamePlayMode - (int)GamePlayMode.Multi_0 + 100000;
         Common.currentStageData.limitBall = 99;
         Common.currentStageData.limitTime = 90;
         Common.currentStageData.score0 = 100000;
@@ -388,28 +388,28 @@ public class MultiMenuController : MonoBehaviour
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Ball);
         // Random.Range with ints excludes the maximum, so results stay inside the item list. An
         // empty list yields 0.
-        Common.rivalUserInfo.equipItemIndexs[9] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Ball] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Hair);
-        Common.rivalUserInfo.equipItemIndexs[3] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Hair] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Glasses);
-        Common.rivalUserInfo.equipItemIndexs[1] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Glasses] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Top);
-        Common.rivalUserInfo.equipItemIndexs[5] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Top] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Bottom);
-        Common.rivalUserInfo.equipItemIndexs[6] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Bottom] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Socks);
-        Common.rivalUserInfo.equipItemIndexs[7] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Socks] = UnityEngine.Random.Range(0, itemDatas.Length);
 
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Shoes);
-        Common.rivalUserInfo.equipItemIndexs[8] = UnityEngine.Random.Range(0, itemDatas.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Shoes] = UnityEngine.Random.Range(0, itemDatas.Length);
 
-        Common.rivalUserInfo.equipItemIndexs[2] = UnityEngine.Random.Range(0, Common.skinColors.Length); ;
-        Common.rivalUserInfo.equipItemIndexs[4] = UnityEngine.Random.Range(0, Common.hairColors.Length); ;
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Skin] = UnityEngine.Random.Range(0, Common.skinColors.Length); ;
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.HairColor] = UnityEngine.Random.Range(0, Common.hairColors.Length); ;
 
         playerNameLabels[1].text = Common.rivalUserInfo.userUUID;
         playerFlags[1].mainTexture = Common.ResourceLoad("Graphics/Texture/WorldFlags/" + CountryCodeDatabase.GetNationalFlagName(Common.rivalUserInfo.countryCode), FileType.prefab, true) as Texture;
@@ -489,15 +489,15 @@ public class MultiMenuController : MonoBehaviour
         Packet_PlayerInfo playerInfoPacket = new Packet_PlayerInfo();
         playerInfoPacket.header = PacketHeader.SendPlayerInfo.ToString();
 
-        playerInfoPacket.ball = Common.mainUserInfo.equipItemIndexs[9];
-        playerInfoPacket.hair = Common.mainUserInfo.equipItemIndexs[3];
-        playerInfoPacket.glasses = Common.mainUserInfo.equipItemIndexs[1];
-        playerInfoPacket.top = Common.mainUserInfo.equipItemIndexs[5];
-        playerInfoPacket.bottom = Common.mainUserInfo.equipItemIndexs[6];
-        playerInfoPacket.socks = Common.mainUserInfo.equipItemIndexs[7];
-        playerInfoPacket.shoes = Common.mainUserInfo.equipItemIndexs[8];
-        playerInfoPacket.body = Common.mainUserInfo.equipItemIndexs[2];
-        playerInfoPacket.hairColor = Common.mainUserInfo.equipItemIndexs[4];
+        playerInfoPacket.ball = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.ball];
+        playerInfoPacket.hair = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.hair];
+        playerInfoPacket.glasses = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.glasses];
+        playerInfoPacket.top = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.top];
+        playerInfoPacket.bottom = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.bottom];
+        playerInfoPacket.socks = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.socks];
+        playerInfoPacket.shoes = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.shoes];
+        playerInfoPacket.body = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.body];
+        playerInfoPacket.hairColor = Common.mainUserInfo.equipItemIndexs[(int)DressupGroups.hairColor];
         playerInfoPacket.countryCode = Common.mainUserInfo.countryCode;
         
         // The flag is set before sending so re-entrant calls from FixedUpdate are dropped.
@@ -517,15 +517,15 @@ public class MultiMenuController : MonoBehaviour
             Common.rivalUserInfo = new UserInfo();
         }
 
-        Common.rivalUserInfo.equipItemIndexs[9] = playerInfoPacket.ball;
-        Common.rivalUserInfo.equipItemIndexs[3] = playerInfoPacket.hair;
-        Common.rivalUserInfo.equipItemIndexs[1] = playerInfoPacket.glasses;
-        Common.rivalUserInfo.equipItemIndexs[5] = playerInfoPacket.top;
-        Common.rivalUserInfo.equipItemIndexs[6] = playerInfoPacket.bottom;
-        Common.rivalUserInfo.equipItemIndexs[7] = playerInfoPacket.socks;
-        Common.rivalUserInfo.equipItemIndexs[8] = playerInfoPacket.shoes;
-        Common.rivalUserInfo.equipItemIndexs[2] = playerInfoPacket.body;
-        Common.rivalUserInfo.equipItemIndexs[4] = playerInfoPacket.hairColor;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.ball] = playerInfoPacket.ball;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.hair] = playerInfoPacket.hair;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.glasses] = playerInfoPacket.glasses;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.top] = playerInfoPacket.top;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.bottom] = playerInfoPacket.bottom;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.socks] = playerInfoPacket.socks;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.shoes] = playerInfoPacket.shoes;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.body] = playerInfoPacket.body;
+        Common.rivalUserInfo.equipItemIndexs[(int)DressupGroups.hairColor] = playerInfoPacket.hairColor;
         Common.rivalUserInfo.countryCode = playerInfoPacket.countryCode;
         NetworkManager.Instance.rivalCountryCode = playerInfoPacket.countryCode;
 
@@ -692,11 +692,11 @@ public class MultiMenuController : MonoBehaviour
     /// <summary>
     /// The same rule as Update, but checked when the app goes to the background with no network.
     /// </summary>
-    void OnApplicationPause(bool flag)
+    void OnApplicationPause(bool pause)
     {
-        if (flag == true && Application.internetReachability == NetworkReachability.NotReachable)
+        if (pause == true && Application.internetReachability == NetworkReachability.NotReachable)
         {
-            if (flag == true && matchWaitPanel.activeInHierarchy == true && isReadyStart == false && isMatched == false)
+            if (pause == true && matchWaitPanel.activeInHierarchy == true && isReadyStart == false && isMatched == false)
             {
                 OnCancelMatch();
                 MainLobbyManager._instance.loadingUI.SetActive(false);
@@ -705,7 +705,7 @@ public class MultiMenuController : MonoBehaviour
                      StringDatabase.GetString("SYSTEM_MSG_BattleRoomOut"),
                     DialogController.DialogType.CONFIRM, null, null, false);
             }
-            else if (flag == true && matchWaitPanel.activeInHierarchy == true && isReadyStart == true && isMatched == true && NetworkManager.Instance.isLeftRoom == false)
+            else if (pause == true && matchWaitPanel.activeInHierarchy == true && isReadyStart == true && isMatched == true && NetworkManager.Instance.isLeftRoom == false)
             {
                 NetworkManager.Instance.isLeftRoom = true;
             }

@@ -23,7 +23,7 @@ public class MultiResultController : MonoBehaviour
         // This uses the same offset as StartMulti: gamePlayMode minus 2 is the tier index used for
         // multiPrize and multiPrizeRentalFee. It only holds while a Multi_N mode is set; the Size
         // sentinel from OnLeaveRoom would index out of range.
-        int idx = (int)Common.gamePlayMode - 2;
+        int idx = (int)Common.gamePlayMode - (int)GamePlayMode.Multi_0;
         // The rental fee is a fraction of the prize, rounded to whole coins. For example, a prize
         // of 1000 with a fee of 0.15 gives 150, so the winner gets 850.
         int rentalFee = (int)Mathf.Round(Common.multiPrize[idx] * Common.multiPrizeRentalFee[idx]);

@@ -301,7 +301,7 @@ public class NetworkManager : MonoBehaviour
             myPlayerNo_GK = 1;
             rivalPlayerNo_GK = 2;
 
-            MultiMenuController mmc = MainLobbyManager._instance.mainMenuGroups[2].GetComponent<MultiMenuController>();
+            MultiMenuController mmc = MainLobbyManager._instance.mainMenuGroups[(int)MainMenu.MULTI].GetComponent<MultiMenuController>();
             mmc.playerFlags[1].gameObject.SetActive(true);
             mmc.playerNameLabels[1].text = Common.rivalUserInfo.userUUID;
             mmc.playerFlags[1].mainTexture = Common.ResourceLoad("Graphics/Texture/WorldFlags/" + CountryCodeDatabase.GetNationalFlagName(rivalCountryCode), FileType.prefab, true) as Texture;
@@ -355,8 +355,8 @@ public class NetworkManager : MonoBehaviour
     void HandleActionPlayerRequestedMatchWithRecipients (GK_MatchType matchType, string[] recepientIds, GK_Player[] recepients) {
             ISN_Logger.Log("inictation received", LogType.Log);
             if (matchType == GK_MatchType.TurnBased) {
-            const string text = "Come play with me, bro.";
-            Singleton<GameCenter_RTM>.Instance.FindMatchWithNativeUI(recepientIds.Length, recepientIds.Length, text, recepientIds);
+            const string inviteMessage = "Come play with me, bro.";
+            Singleton<GameCenter_RTM>.Instance.FindMatchWithNativeUI(recepientIds.Length, recepientIds.Length, inviteMessage, recepientIds);
 
         }
     }

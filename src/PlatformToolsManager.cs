@@ -14,10 +14,10 @@ public class PlatformToolsManager : MonoBehaviour {
 			// Created on first access and kept across scene loads with DontDestroyOnLoad.
 			if (_instance == null)
 			{
-				var obj = new GameObject ("PlatformToolsManager");
-				_instance = obj.AddComponent<PlatformToolsManager> ();
+				var managerObject = new GameObject ("PlatformToolsManager");
+				_instance = managerObject.AddComponent<PlatformToolsManager> ();
 				_instance.Initialize ();
-				DontDestroyOnLoad (obj);
+				DontDestroyOnLoad (managerObject);
 			}
 
 			return _instance;
@@ -50,9 +50,7 @@ public class PlatformToolsManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The app version code.</returns>
 	public string GetAppBuildCode () {
-		string attributeName = string.Empty;
-
-		return attributeName;
+		return string.Empty;
 	}
 		
 	/// <summary>
@@ -60,8 +58,7 @@ public class PlatformToolsManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The bundl identifier.</returns>
 	public string GetAppBundleIdentifier () {
-		string attributeName = string.Empty;
-		return attributeName;
+		return string.Empty;
 	}
 
 	/// <summary>

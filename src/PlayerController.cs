@@ -232,17 +232,17 @@ public class PlayerController : MonoBehaviour
 				return;
 			}
 
-			float limitX = 250f;
+			float ballSpinRate = 250f;
 			float gameSpeed = 1f;
 			// Once the swipe is taken, movement slows to 0.7. The ball spin of speed × 250 degrees
 			// per second drops to speed × 175, so speed 2 gives 500 then 350.
 			if (false == InGameManager.Instance.playerController.kickController.isEnableController) {
 				gameSpeed = 0.7f;
-				limitX = limitX * gameSpeed;
+				ballSpinRate = ballSpinRate * gameSpeed;
 			}
 			transform.position += (target.playerEndPosition.transform.position - transform.position).normalized * 
 				target.playerMoveSpeed * Time.deltaTime * gameSpeed;
-			playerBall.transform.Rotate (Vector3.right, Time.deltaTime * target.playerMoveSpeed * limitX);
+			playerBall.transform.Rotate (Vector3.right, Time.deltaTime * target.playerMoveSpeed * ballSpinRate);
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class PlayerPartsController : MonoBehaviour
 	{
 		if (partsMaterials.Length == 0)
 		{
-			partsMaterials = new Material[10];
+			partsMaterials = new Material[(int)PlayerPartsType.SIZE];
 
 			// materials and material return per-renderer instances, so tinting never touches the
 			// shared assets.

@@ -183,8 +183,7 @@ public class Prefs
     public static void AddNoticeBanerStopShowToday(int noticeBannerId)
     {
         string dateString = "";
-        System.DateTime date = System.DateTime.Now;
-        dateString = date.ToString("yyyyMMdd");
+        dateString = System.DateTime.Now.ToString("yyyyMMdd");
         string noticeBannerIdString = Prefs.GetString(PrefsKeys.NoticeBannerStopShowToday, dateString);
         if (noticeBannerIdString.IndexOf(dateString) == -1)
         {
