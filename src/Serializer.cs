@@ -48,11 +48,11 @@ public class Serializer
     }
 
 
-    public static T Deserialize<T>(string xmlText)
+    public static T Deserialize<T>(string base64Text)
     {
-        if (!string.IsNullOrEmpty(xmlText))
+        if (!string.IsNullOrEmpty(base64Text))
         {
-            var byteDatas = System.Convert.FromBase64String(xmlText);
+            var byteDatas = System.Convert.FromBase64String(base64Text);
             using (MemoryStream fs = new MemoryStream(byteDatas))
             {
                 BinaryFormatter binformatter = new BinaryFormatter();

@@ -193,22 +193,22 @@ public class SettingContainer : MonoBehaviour
         // only rebind the existing buttons to this object.
         if (languageTypeContainers.Count <= 0)
         {
-            string[] gameTypeNames = Enum.GetNames(typeof (LanguageType));
+            string[] languageTypeNames = Enum.GetNames(typeof (LanguageType));
 
-            for (int i = 0; i < gameTypeNames.Length; i++)
+            for (int i = 0; i < languageTypeNames.Length; i++)
             {
-                LanguageType type = EnumUtil<LanguageType>.Parse(gameTypeNames[i]);
+                LanguageType type = EnumUtil<LanguageType>.Parse(languageTypeNames[i]);
 
                 if (type != LanguageType.Size)
                 {
-                    GameObject gameObject = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
+                    GameObject languageButton = NGUITools.AddChild(languageTypeGrid.gameObject, languageTypeSelectButtonPrefab);
 
                     // Each button sends its enum name back by calling "OnChangelanguage" on this
                     // panel.
-                    gameObject.GetComponent<LanguageTypeSelectButton>().SetData(gameTypeNames[i], this.gameObject,
+                    languageButton.GetComponent<LanguageTypeSelectButton>().SetData(languageTypeNames[i], this.gameObject,
                         "OnChangelanguage");
 
-                    languageTypeContainers.Add(gameObject);
+                    languageTypeContainers.Add(languageButton);
                 }
             }
         }
@@ -481,8 +481,8 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.SaveData();
 
         MainLobbyManager._instance.CheckButtomMenuUnLock();
-        // mainMenuGroups[1] must carry the CareerMenuController.
-        MainLobbyManager._instance.mainMenuGroups[1].GetComponent<CareerMenuController>().ResetStageGroups();
+        // mainMenuGroups[(int)MainMenu.STAGE] must carry the CareerMenuController.
+        MainLobbyManager._instance.mainMenuGroups[(int)MainMenu.STAGE].GetComponent<CareerMenuController>().ResetStageGroups();
 
         debugStageClearStepLabel.text = "STAGE " + (Common.mainUserInfo.currentStageIndex + 1) + "\nClear";
     }
@@ -509,7 +509,7 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.SaveData();
 
         MainLobbyManager._instance.CheckButtomMenuUnLock();
-        MainLobbyManager._instance.mainMenuGroups[1].GetComponent<CareerMenuController>().ResetStageGroups();
+        MainLobbyManager._instance.mainMenuGroups[(int)MainMenu.STAGE].GetComponent<CareerMenuController>().ResetStageGroups();
 
         debugStageClearStepLabel.text = "STAGE " + (Common.mainUserInfo.currentStageIndex + 1) + "\nClear";
     }
@@ -524,7 +524,7 @@ public class SettingContainer : MonoBehaviour
         Common.mainUserInfo.SaveData();
 
         MainLobbyManager._instance.CheckButtomMenuUnLock();
-        MainLobbyManager._instance.mainMenuGroups[1].GetComponent<CareerMenuController>().ResetStageGroups();
+        MainLobbyManager._instance.mainMenuGroups[(int)MainMenu.STAGE].GetComponent<CareerMenuController>().ResetStageGroups();
 
         debugStageClearStepLabel.text = "STAGE " + (Common.mainUserInfo.currentStageIndex + 1) + "\nClear";
     }

@@ -9,14 +9,14 @@ public class SettingOnOffButton : MonoBehaviour
 {
     public PrefsKeys settingOnOffType;
     bool isOn;
-    bool old;
+    bool newState;
 
     public void OnSettingOnOffButton()
     {
         // The flipped value is written before UpdateButton, because UpdateButton reads the
         // preference back from storage.
         isOn = !Prefs.GetBoolean(settingOnOffType, true);
-        old = isOn;
+        newState = isOn;
         Prefs.SetBoolean(settingOnOffType, isOn);
 
         UpdateButton(false);
@@ -26,13 +26,13 @@ public class SettingOnOffButton : MonoBehaviour
             case PrefsKeys.SettingBGM:
                 
                 // The sound manager receives the new state, not the previous one.
-                SoundManager.Instance.SetEnableBGM(old);
+                SoundManager.Instance.SetEnableBGM(newState);
                 
                 break;
             
             case PrefsKeys.SettingSFX:
 
-                SoundManager.Instance.SetEnableSFX(old);
+                SoundManager.Instance.SetEnableSFX(newState);
                 SoundManager.Instance.PlaySFX("sys_button", 0f, false, 0f);
                 
                 break;

@@ -26,17 +26,17 @@ public class ShopMenuController : MonoBehaviour
 		// new one.
 		if (null != this.selectedItemSubButton)
 		{
-			Transform transform = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
-			if (null != transform)
+			Transform oldGlow = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
+			if (null != oldGlow)
 			{
-				transform.gameObject.SetActive(false);
+				oldGlow.gameObject.SetActive(false);
 			}
 		}
 		this.selectedItemSubButton = selectedObject;
-		Transform transform2 = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
-		if (null != transform2)
+		Transform newGlow = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
+		if (null != newGlow)
 		{
-			transform2.gameObject.SetActive(true);
+			newGlow.gameObject.SetActive(true);
 		}
 		// The Start entry is the overview, so it shows no close button and no item grid.
 		this.closeButton.SetActive(this.selectedType != PlayerPartsType.Start);
@@ -65,21 +65,21 @@ public class ShopMenuController : MonoBehaviour
 		}
 		// float.MaxValue is the "not dragging" sentinel, set on mouse-up and by OnClickedInit; any
 		// other value means a drag started this session.
-		if (this.preTouchXPosition != 3.4028235E+38f)
+		if (this.preTouchXPosition != float.MaxValue)
 		{
 			// Offset is measured from the press point, not the previous frame, so the model keeps
 			// spinning while the button is held still away from where it was pressed.
-			float d = Input.mousePosition.x - this.preTouchXPosition;
+			float dragOffset = Input.mousePosition.x - this.preTouchXPosition;
 			// While the Ball part is selected the drag spins the ball anchor instead of the player
 			// model.
 			if (this.selectedType != PlayerPartsType.Ball)
 			{
 				// Negated so dragging right turns the model the opposite way in Y.
-				this.playerModel.transform.Rotate(Vector3.up, d * Time.deltaTime * -1f);
+				this.playerModel.transform.Rotate(Vector3.up, dragOffset * Time.deltaTime * -1f);
 			}
 			else
 			{
-				this.ballPosition.transform.Rotate(Vector3.up, d * Time.deltaTime * -1f);
+				this.ballPosition.transform.Rotate(Vector3.up, dragOffset * Time.deltaTime * -1f);
 			}
 		}
 	}
@@ -96,17 +96,17 @@ public class ShopMenuController : MonoBehaviour
 		this.selectedType = PlayerPartsType.Start;
 		if (null != this.selectedItemSubButton)
 		{
-			Transform transform = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
-			if (null != transform)
+			Transform glow = this.selectedItemSubButton.transform.Find("SelectedItemSubMenuGlow");
+			if (null != glow)
 			{
-				transform.gameObject.SetActive(false);
+				glow.gameObject.SetActive(false);
 			}
 		}
 		this.playerPartController.AllResetPlayerParts(Common.mainUserInfo.equipItemIndexs);
 		this.playerModel.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		// Slot 9 of equipItemIndexs is passed as the ball index here and in SelectedSubMenu.
-		this.playerPartController.ResetBallRotate(Common.mainUserInfo.equipItemIndexs[9]);
-		this.preTouchXPosition = 3.4028235E+38f;
+		this.playerPartController.ResetBallRotate(Common.mainUserInfo.equipItemIndexs[(int)PlayerPartsType.Ball]);
+		this.preTouchXPosition = float.MaxValue;
 	}
 
 	/// <summary>
@@ -145,7 +145,7 @@ public class ShopMenuController : MonoBehaviour
 		this.playerPartController.AllResetPlayerParts(Common.mainUserInfo.equipItemIndexs);
 		this.abilityGraph.SetLineGraph(Common.mainUserInfo.powerAbility, Common.mainUserInfo.curvedAbility, Common.mainUserInfo.accuracyAbility);
 		this.playerModel.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-		this.playerPartController.ResetBallRotate(Common.mainUserInfo.equipItemIndexs[9]);
+		this.playerPartController.ResetBallRotate(Common.mainUserInfo.equipItemIndexs[(int)PlayerPartsType.Ball]);
 	}
 
 	private void _onGotoBuyDiaCoin()
@@ -161,7 +161,7 @@ public class ShopMenuController : MonoBehaviour
 	{
 		Action okCallback = delegate()
 		{
-			string arg = string.Empty;
+			string boughtName = string.Empty;
 			if (partsType == PlayerPartsType.Body)
 			{
 				// The currency comes from the isSkinColorChangeCoin flag: gold when true, cash
@@ -182,7 +182,7 @@ public class ShopMenuController : MonoBehaviour
 				{
 					Common.mainUserInfo.SetUserCash(-Common.skinColorChangeCost, "Change skinColor, cash");
 				}
-				arg = "[00ff00] Skin Color [-]";
+				boughtName = "[00ff00] Skin Color [-]";
 			}
 			else if (partsType == PlayerPartsType.HairColor)
 			{
@@ -200,12 +200,12 @@ public class ShopMenuController : MonoBehaviour
 				{
 					Common.mainUserInfo.SetUserCash(-Common.hairColorChangeCost, "Change HairColor, cash");
 				}
-				arg = LocalizationText.GetLocalizeTextByKey("[00ff00] Hair Color [-]");
+				boughtName = LocalizationText.GetLocalizeTextByKey("[00ff00] Hair Color [-]");
 			}
 			// Reached for any partsType, so a type other than Body or HairColor is equipped with
 			// no charge and an empty label.
 			Common.mainUserInfo.EquipPartsToPlayer(partsType, colorIndex);
-			DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), arg + "\n\n" + LocalizationText.GetLocalizeTextByKey("UI_BuyDialogSuccess"), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
+			DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), boughtName + "\n\n" + LocalizationText.GetLocalizeTextByKey("UI_BuyDialogSuccess"), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
 			MainLobbyManager._instance.UpdateGoldCashMenu();
 			this.colorSelectController.Reset();
 		};
@@ -216,7 +216,7 @@ public class ShopMenuController : MonoBehaviour
 	{
 		Action okCallback = delegate()
 		{
-			string arg = string.Empty;
+			string boughtName = string.Empty;
 			ItemData itemData = GameDataBase.GetInstance().GetItemDatasByPartstype(partsType)[itemIndex];
 			// A price field of zero means the item is not sold for that currency; a short balance
 			// in either nonzero currency refuses the purchase.
@@ -240,8 +240,8 @@ public class ShopMenuController : MonoBehaviour
 			Common.mainUserInfo.BuyParts(partsType, itemIndex);
 			Common.mainUserInfo.EquipPartsToPlayer(partsType, itemIndex);
 			this.playerPartController.ChangeParts(partsType, itemIndex);
-			arg = "[00ff00]" + partsType.ToString() + "[-]";
-			DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), arg + "\n\n" + LocalizationText.GetLocalizeTextByKey("UI_BuyDialogSuccess"), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
+			boughtName = "[00ff00]" + partsType.ToString() + "[-]";
+			DialogController.CreateDialog(LocalizationText.GetLocalizeTextByKey("UI_DialogTitleMessage"), boughtName + "\n\n" + LocalizationText.GetLocalizeTextByKey("UI_BuyDialogSuccess"), DialogController.DialogType.CONFIRM, null, null, false, string.Empty, false);
 			MainLobbyManager._instance.UpdateGoldCashMenu();
 			this.itemSelectController.Reset();
 		};

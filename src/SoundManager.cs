@@ -291,10 +291,10 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public bool IsPlayingSFX( string sfxName )
 	{
-		foreach( AudioSource animal in sfxAudioSource )
+		foreach( AudioSource source in sfxAudioSource )
 		{
-			if( animal.clip != null )
-				if( animal.clip.name == sfxName && animal.isPlaying )
+			if( source.clip != null )
+				if( source.clip.name == sfxName && source.isPlaying )
 					return true;
 		}
 		
@@ -339,9 +339,9 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public void AllStopSFX()
 	{
-		foreach( AudioSource animal in sfxAudioSource )
+		foreach( AudioSource source in sfxAudioSource )
 		{
-			animal.Stop();
+			source.Stop();
 		}
 	}
 
@@ -350,12 +350,12 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>	
 	public void StopSFX( string sfxName )
 	{
-		foreach( AudioSource animal in sfxAudioSource )
+		foreach( AudioSource source in sfxAudioSource )
 		{
-			if( animal.clip != null )
-				if( animal.clip.name == sfxName )
+			if( source.clip != null )
+				if( source.clip.name == sfxName )
 				{
-					animal.Stop();
+					source.Stop();
 				}
 		}
 	}

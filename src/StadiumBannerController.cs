@@ -32,7 +32,7 @@ public class StadiumBannerController : MonoBehaviour
 
     float GetBannerRandomValue()
     {
-        return (float)Random.Range(0, -9) / 10f;
+        return Random.Range(0, -9) / 10f;
     }
 
     public void OnChangeBanner()

@@ -175,7 +175,7 @@ public class UserInfo
     {
         get
         {
-            int returnvalue = 0;
+            int totalPower = 0;
 
             PlayerPartsType partsType;
 
@@ -201,10 +201,10 @@ public class UserInfo
 
                     ItemData itemdata = GameDataBase.GetInstance().GetItemDatasByPartstype(partsType)[equipItemIndexs[(int)partsType]];
 
-                    returnvalue += itemdata.power;
+                    totalPower += itemdata.power;
                 }
             }
-            return returnvalue;
+            return totalPower;
         }
     }
 
@@ -212,7 +212,7 @@ public class UserInfo
     {
         get
         {
-            int returnvalue = 0;
+            int totalCurved = 0;
 
             PlayerPartsType partsType;
 
@@ -224,10 +224,10 @@ public class UserInfo
                     // index is used as stored.
                     ItemData itemdata = GameDataBase.GetInstance().GetItemDatasByPartstype(partsType)[equipItemIndexs[(int)partsType]];
 
-                    returnvalue += itemdata.curved;
+                    totalCurved += itemdata.curved;
                 }
             }
-            return returnvalue;
+            return totalCurved;
         }
     }
 
@@ -235,7 +235,7 @@ public class UserInfo
     {
         get
         {
-            int returnvalue = 0;
+            int totalAccuracy = 0;
 
             PlayerPartsType partsType;
 
@@ -245,10 +245,10 @@ public class UserInfo
                 {
                     ItemData itemdata = GameDataBase.GetInstance().GetItemDatasByPartstype(partsType)[equipItemIndexs[(int)partsType]];
 
-                    returnvalue += itemdata.accuracy;
+                    totalAccuracy += itemdata.accuracy;
                 }
             }
-            return returnvalue;
+            return totalAccuracy;
         }
     }
 
@@ -290,7 +290,7 @@ public class UserInfo
     /// </summary>
     public void LoadData()
     {
-        string userInfoDataString = (string)EncryptedPlayerPrefs.GetString("Userinfo", string.Empty);
+        string userInfoDataString = EncryptedPlayerPrefs.GetString("Userinfo", string.Empty);
 
         // No stored string is treated as a first run, so defaults and starting gold and cash are
         // written.
@@ -421,15 +421,15 @@ public class UserInfo
             return -1;
         }
 
-        int returnValue = 0;
+        int groupStars = 0;
         for (int i = 0; i < Common.maxStageCountPerGroup; i++)
         {
             // Stages are stored flat, group by group. With 5 stages per group, group 2 sums
             // stageStars[10] to stageStars[14].
-            returnValue += this.stageStars[i + (groupIndex * Common.maxStageCountPerGroup)];
+            groupStars += this.stageStars[i + (groupIndex * Common.maxStageCountPerGroup)];
         }
 
-        return returnValue;
+        return groupStars;
     }
     #endregion
 
