@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J4-J6: a career stage played with swipes, its result and the mini game; then the rules they rest on.
+// A career stage played with swipes, its result and the mini game; then the rules they rest on.
 public class InGameTests
 {
     static InGameManager M => InGameManager.Instance;

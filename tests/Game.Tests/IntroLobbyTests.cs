@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// J1: from the intro to the lobby with a new profile, and the Korean privacy step.
+// From the intro to the lobby with a new profile, and the Korean privacy step.
 public class IntroLobbyTests
 {
     [Fact]

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// J2, J3, J10, J11, J12: the lobby's jobs as a player runs them, and the rules they rest on.
+// The lobby as a player runs it, and the rules it rests on.
 public class LobbyTests
 {
     public static string Text(string path) => Player.Find(path).GetComponent<UILabel>().text;

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J8 shop, J9 charge shop and packages, J17 unified/iOS billing, and the rules they rest on.
+// The shop, the charge shop and packages, unified/iOS billing, and the rules they rest on.
 public class ShopTests
 {
     static string Text(string path) => LobbyTests.Text(path);

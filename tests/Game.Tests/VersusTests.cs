@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J7: a versus match against the computer rival, from the MULTI menu to the result, and the rules it rests on.
+// A versus match against the computer rival, from the MULTI menu to the result, and the rules it rests on.
 public class VersusTests
 {
     static InGameManager M => InGameManager.Instance;
@@ -51,7 +51,7 @@ public class VersusTests
     }
 
     [Fact]
-    public void J7_AVersusMatchFromTheMultiMenuToThePaidResult()
+    public void AVersusMatchFromTheMultiMenuToThePaidResult()
     {
         ToMulti(3);
         Player.Click("Tiers/0");
