@@ -126,7 +126,7 @@ public class MultiMenuController : MonoBehaviour
             return;
         }
 
-        if (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.STATE_CONNECTED)
+        if (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)
         {
             //Loding Start            
             MainLobbyManager._instance.loadingUI.SetActive(true);
@@ -225,7 +225,7 @@ public class MultiMenuController : MonoBehaviour
 
         // A real match needs a connected service, a ready room with exactly two participants, and
         // no computer fallback already running.
-        if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.STATE_CONNECTED && NetworkManager.Instance.IsReadyStartGame()  && Singleton<GooglePlayRTM>.Instance.currentRoom.participants.Count == 2 && Common.isMultiAIStart == false && matchWaitPanel.activeInHierarchy == true)
+        if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED && NetworkManager.Instance.IsReadyStartGame()  && Singleton<GooglePlayRTM>.Instance.currentRoom.participants.Count == 2 && Common.isMultiAIStart == false && matchWaitPanel.activeInHierarchy == true)
         {
             isMatched = true;
             WaitingAITimer = 0;
@@ -440,7 +440,7 @@ public class MultiMenuController : MonoBehaviour
     public void EndLoginCheck()
     {
         //Check LoginState
-        if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.STATE_CONNECTED)
+        if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)
         {
             //Login Fail
             var message = string.Empty;

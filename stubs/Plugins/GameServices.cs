@@ -51,7 +51,7 @@ public static class ISN_Logger
     }
 }
 
-public enum UM_ConnectionState { DISCONNECTED, CONNECTED, STATE_CONNECTED = CONNECTED }
+public enum UM_ConnectionState { DISCONNECTED, CONNECTED }
 
 public class UM_Result
 {
