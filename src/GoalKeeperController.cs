@@ -50,7 +50,7 @@ public class GoalKeeperController : MonoBehaviour {
 
         deffencePoint = (transform.position + new Vector3(Random.RandomRange(-defenceLevel, defenceLevel), Random.RandomRange(-defenceLevel, defenceLevel), 0f));
 
-        Vector3 defenceCalcVector = (collider.transform.position + new Vector3(Random.RandomRange(-defenceLevel, defenceLevel), Random.RandomRange(-defenceLevel, defenceLevel), 00f));
+        Vector3 defenceCalcVector = (collider.transform.position + new Vector3(Random.RandomRange(-defenceLevel, defenceLevel), Random.RandomRange(-defenceLevel, defenceLevel), 0f));
         // defenceLevel adds random noise of up to plus or minus defenceLevel. moveTotalTime works
         // out to clamp(0.5 + defPower, 1, 2). For example, defPower 0.8 gives deffenceSpeed 0.7
         // and a 1.3 s dive, and any defPower of 0.5 or less gives 1 s.

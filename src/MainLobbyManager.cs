@@ -303,8 +303,7 @@ public class MainLobbyManager : MonoBehaviour
         // Daily Reward 쿨다운 시간 Text로 나타내기
         if (IsCoolingDownOver() == true)
         {
-            string s = StringDatabase.GetString("FREE GOLD");
-            FreeShow.text = s;
+            FreeShow.text = StringDatabase.GetString("FREE GOLD");
             FreeShow.color = Color.black; 
         }
         else

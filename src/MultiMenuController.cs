@@ -408,8 +408,8 @@ public class MultiMenuController : MonoBehaviour
         itemDatas = GameDataBase.GetInstance().GetItemDatasByPartstype(PlayerPartsType.Shoes);
         Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Shoes] = UnityEngine.Random.Range(0, itemDatas.Length);
 
-        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Skin] = UnityEngine.Random.Range(0, Common.skinColors.Length); ;
-        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.HairColor] = UnityEngine.Random.Range(0, Common.hairColors.Length); ;
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.Skin] = UnityEngine.Random.Range(0, Common.skinColors.Length);
+        Common.rivalUserInfo.equipItemIndexs[(int)PlayerPartsType.HairColor] = UnityEngine.Random.Range(0, Common.hairColors.Length);
 
         playerNameLabels[1].text = Common.rivalUserInfo.userUUID;
         playerFlags[1].mainTexture = Common.ResourceLoad("Graphics/Texture/WorldFlags/" + CountryCodeDatabase.GetNationalFlagName(Common.rivalUserInfo.countryCode), FileType.prefab, true) as Texture;

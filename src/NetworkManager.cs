@@ -270,7 +270,6 @@ public class NetworkManager : MonoBehaviour
 
         UTF8Encoding encoding = new UTF8Encoding();
 		string datas = encoding.GetString(package.buffer);
-        string playerID = package.participantId;
 
         JsonData jd = JsonMapper.ToObject(datas);
         if (!packetEventHandlers.ContainsKey(EnumUtil<PacketHeader>.Parse(jd["header"].ToString())))
